@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// End destroys the whole pointer object, not just this component.
+/// </summary>
+public class ArrowPointer : MonoBehaviour 
+{
+    public void End()
+    {
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Has no behaviour of its own.
+/// </summary>
+public class CloudPanelLineIcoText : MonoBehaviour {
+
+    void Start()
+    {
+
+    }
+    void Update()
+    {
+
+    }
+}

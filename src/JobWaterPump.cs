@@ -1,0 +1,83 @@
+using UnityEngine;
+
+/// <summary>
+/// Water pump: after repair it animates and yields water every timerWorkingFactory seconds.
+/// </summary>
+public class JobWaterPump : JobRepair
+{
+    public AudioClip clipWorking;
+
+    public MeshListAnimation meshListAnim;
+    public Renderer renderVint;
+
+    float timerWorking;
+
+    protected override void Start()
+    {
+        base.Start();
+
+        if (repair)
+        {
+            renderVint.enabled = false;
+            meshListAnim.Play = false;
+        }
+        else
+        {
+            meshListAnim.Play = true;
+            renderVint.enabled = true;
+        }
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+
+        if (!repair)
+        {
+            // The timer resets to zero, so leftover time past the period is dropped.
+            if ((timerWorking += Time.deltaTime) >= balance.timerWorkingFactory)
+            {
+                timerWorking = 0;
+
+                FXGoodsAdd.Add(Goods.Water, balance.barterCount[0], transform.position + new Vector3(0, 0.5f, 0));
+                Bank.IncGoods(Goods.Water, balance.barterCount[0]);
+            }
+        }
+    }
+
+    public override void WorkerStartJob(Worker worker)
+    {
+        // Workers, clicks and pushes act only while the pump still needs repair.
+        if (repair)
+        {
+            base.WorkerStartJob(worker);
+        }
+    }
+
+    protected override void EndRepair()
+    {
+        base.EndRepair();
+
+        meshListAnim.Play = true;
+        renderVint.enabled = true;
+        Sound.Play(clipWorking);
+    }
+
+    public override void ClickOn()
+    {
+        if (repair)
+        {
+            base.ClickOn();
+        }
+    }
+
+    public override void PushingOn()
+    {
+        if (!repair)
+        {
+            return;
+        }
+
+        base.PushingOn();
+    }
+}
