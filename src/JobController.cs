@@ -172,7 +172,7 @@ public class JobController : MonoBehaviour
             job = null;
         }
 
-        if (job != null && HelpController.WaitingClickOnJobs != JobsType.None && HelpController.WaitingClickOnJobs != job.typeJob)
+        if (job != null && HelpController.WaitingClickOnJobs != Jobs.None && HelpController.WaitingClickOnJobs != job.typeJob)
         {
             job = null;
         }

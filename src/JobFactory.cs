@@ -313,7 +313,7 @@ public class JobFactory : JobRepair
             bool fauling = false;
 
             // The pointer shows as failing when no worker can reach it or production is running.
-            if (BuildingWorkCenter._this.TestWorkerTo(this) != BuildingWorkCenter.TypeTo.To || working)
+            if (BuildingWorkCenter._this.TestWorkerTo(this) != WorkerMessages.None || working)
                 fauling = true;
 
             if (Status == JobStatus.Waiting || Status == JobStatus.WaitingOrderMultiClick)

@@ -225,7 +225,7 @@ public class JobSimaphore : Job
 
             // The pointer shows as failing when no worker can reach it or no new train is at the
             // stopper.
-            if (BuildingWorkCenter._this.TestWorkerTo(this) != BuildingWorkCenter.TypeTo.To || !train.NewTrain || !stopper.GetFirstContact)
+            if (BuildingWorkCenter._this.TestWorkerTo(this) != WorkerMessages.None || !train.NewTrain || !stopper.GetFirstContact)
                 fauling = true;
 
             if (rent.Stop() && train.IsMoving() && train.NewTrain && stopper.GetFirstContact)

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-public delegate void EventHandlerMGUIButton(MGUIButton but);
-public delegate void EventHandlerMGUIButtonFloat(MGUIButton but, float value);
-
 public class MGUIButton : MonoBehaviour 
 {
 	/// <summary>

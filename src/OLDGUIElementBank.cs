@@ -32,7 +32,7 @@ public class OLDGUIElementBank : MonoBehaviour
 	
 	void Start () {
 		// Create only stores values, so Set applies them in Start, once Awake has run.
-		if (startGoods != Goods.Null) {
+		if (startGoods != Goods.None) {
 			Set(startGoods, startNum);		
 		}
 	}

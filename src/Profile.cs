@@ -226,6 +226,26 @@ public static class Profile
         return id.ToString() +"#"+ k.ToString();
     }
 	
+	/// <summary>
+	/// The forms without the activePlayer flag take the scope from the key, as Deffault stores it:
+	/// the game settings, ActiveProfile and the language keys are global, the rest per profile.
+	/// </summary>
+	static private bool IsActive(Keys k)
+	{
+		return k > Keys.ActiveProfile && k != Keys.MultilanguageShowSelectScene && k != Keys.MultilanguageTicLang;
+	}
+	
+	public static void SetBool(Keys k, bool flag) { SetBool(k, flag, IsActive(k)); }
+	public static bool GetBool(Keys k) { return GetBool(k, IsActive(k)); }
+	public static void SetInt(Keys k, int i) { SetInt(k, i, IsActive(k)); }
+	public static int GetInt(Keys k) { return GetInt(k, IsActive(k)); }
+	public static void SetFloat(Keys k, float f) { SetFloat(k, f, IsActive(k)); }
+	public static float GetFloat(Keys k) { return GetFloat(k, IsActive(k)); }
+	public static void SetLineBool(Keys k, int numId, bool flag, int lengthLine) { SetLineBool(k, numId, flag, lengthLine, IsActive(k)); }
+	public static bool[] GetLineBool(Keys k) { return GetLineBool(k, IsActive(k)); }
+	public static void SetLineInt(Keys k, int numId, int val, int lengthLine) { SetLineInt(k, numId, val, lengthLine, IsActive(k)); }
+	public static int[] GetLineInt(Keys k) { return GetLineInt(k, IsActive(k)); }
+	
 	#endregion
 	
 	#region Player Name -------------------------------	

@@ -143,6 +143,11 @@ public class ScreenFade : MonoBehaviour
         }
     }
 
+    public static void SwitchScene(string scene)
+    {
+        SwitchScene(scene, true);
+    }
+
     /// <summary>
     /// loading true routes the switch through the Loading scene.
     /// </summary>
