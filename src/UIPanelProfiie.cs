@@ -82,14 +82,15 @@ public class UIPanelProfiie : UIPanel
     public void ChangeValue(int id)
     {
         string newName = inputs[id].text;
+        bool nameCorrect = Profile.NameCorrect(newName);
 
         // Renames an existing profile only if the name changed and passes the name check.
-        if (Profile.PlayerIs(id) && newName != Profile.GetName(id) && Profile.NameCorrect(newName))
+        if (Profile.PlayerIs(id) && newName != Profile.GetName(id) && nameCorrect)
         {
             Profile.NameRename(id, newName);
         }
 
-        if (Profile.NameCorrect(newName))
+        if (nameCorrect)
         {
             if (Profile.PlayerIs(id))
             {
