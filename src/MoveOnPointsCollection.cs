@@ -27,12 +27,13 @@ public class MoveOnPointsCollection : MonoBehaviour
 
     void Update()
     {
+        if (pointID >= points.vectors.Length) return;
         float angle = Mathf.Atan2(points.vectors[pointID].x - _transform.position.x, points.vectors[pointID].z - _transform.position.z) * Mathf.Rad2Deg;
         // Turns smoothly toward the target while moving forward at 0.5 units per second.
         _transform.localEulerAngles = new Vector3(0, Mathf.LerpAngle(_transform.localEulerAngles.y, angle, 2f * Time.deltaTime), 0);
 
         transform.Translate(0, 0, 0.5f * Time.deltaTime);
-        // Nothing stops pointID after the last point, so the index runs past the array end.
+        // Reaching the last point raises pointID to the array length, which stops Update above.
         if (Vector3.Distance(_transform.position, points.vectors[pointID]) < 0.05f)
         {
             pointID++;
