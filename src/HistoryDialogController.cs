@@ -209,7 +209,7 @@ public class HistoryDialogController : MonoBehaviour
     public void TextFonShow()
     {
         dialogPanel[0].SetActive(true);
-        dialogPanel[0].SetActive(true);
+        dialogPanel[1].SetActive(true);
 
         buttonSkip.gameObject.SetActive(true);
     }
