@@ -32,6 +32,7 @@ public class BonusBuild : MonoBehaviour
         if (state == 1)
         {
             Show(true);
+            BonusPioplesController.AddPoint(transform.position);
             return;
         }
         // Going past the last mesh undoes the increment, so ticState stays at the highest stage

@@ -45,7 +45,7 @@ public class BonusBuildBuy : MonoBehaviour
                 timerBuyFx = 0f;
                 if (!build.IsComlite)
                 {
-                    if (!HelpController._this.BlockClickOnJob)
+                    if (!HelpController.IsBlockClickOnJob())
                     {
                         button.gameObject.SetActive(true);
                     }
@@ -62,12 +62,12 @@ public class BonusBuildBuy : MonoBehaviour
             button.gameObject.SetActive(false);
             endCountUp = true;
         }
-        if(!buthide && HelpController._this.BlockClickOnJob)
+        if(!buthide && HelpController.IsBlockClickOnJob())
         {
             button.gameObject.SetActive(false);
             buthide = true;
         }
-        if(buthide && !HelpController._this.BlockClickOnJob && !build.IsComlite && BonusPanels.GetCoutUp() != 0)
+        if(buthide && !HelpController.IsBlockClickOnJob() && !build.IsComlite && BonusPanels.GetCoutUp() != 0)
         {
             buthide = false;
             button.gameObject.SetActive(true);
@@ -75,7 +75,7 @@ public class BonusBuildBuy : MonoBehaviour
     }
     public void ClickBuy()
     {
-        if (!HelpController._this.BlockClickOnJob)
+        if (!HelpController.IsBlockClickOnJob())
         {
             build.StadiaUp();
             // The stage is saved before the counters change. The 14 is passed as given.

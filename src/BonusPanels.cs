@@ -75,7 +75,7 @@ public class BonusPanels : MonoBehaviour
     }
     public void ClickExit()
     {
-        if (!HelpController._this.BlockClickOnJob)
+        if (!HelpController.IsBlockClickOnJob())
         {
             ScreenFade.SwitchScene(Scenes.NameMenu, false);
             // This is reset after the scene switch is requested, so the next visit starts without
@@ -85,7 +85,7 @@ public class BonusPanels : MonoBehaviour
     }
     public void ClickPlay()
     {
-        if (!HelpController._this.BlockClickOnJob)
+        if (!HelpController.IsBlockClickOnJob())
         {
             if (Scenes.bonusNextLevel != 0)
             {
