@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,6 +15,8 @@ public abstract class TestBase : IDisposable
 {
 	protected TestBase()
 	{
+		// The game formats numbers with the machine's culture; the tests read them invariant.
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		PlayerPrefs.FilePath = null;
 		Host.Reset();
 	}
