@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Test : MonoBehaviour
 {
-    bool bb;
+    bool bb = true;
 	void Start ()
     {
 	    
