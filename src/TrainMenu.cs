@@ -49,7 +49,7 @@ public class TrainMenu : MonoBehaviour {
 
 	void Update () {
 		if (loop || startGo) {
-			startGo = true;
+			startGo = false;
 			Go();
 		}
 		if (stopInTime != 0) {
