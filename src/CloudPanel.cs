@@ -125,6 +125,7 @@ public class CloudPanel : MonoBehaviour
             Goods[] goods;
             int[] cost;
             Bank.GetNoGoodsList(job.balance.payGoods, job.balance.payCount, out goods, out cost);
+            GUIBank.PlayFXNotGoods(goods);
             lines[pos].gameObject.SetActive(true);
             lines[pos++].SetLine("<color=#FF9966>" + Localization.GetText("NOT-ENOUGH") + "</color>", goods, cost);
         }

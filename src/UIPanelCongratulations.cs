@@ -63,7 +63,6 @@ public class UIPanelCongratulations : UIPanel {
 
   ControllerRent._this.FinishedLevel();
 
-  easyMode = Profile.GetBool(Profile.Keys.GameModeNoTime);
   ControllerMusic.Win();
 
   starStartSizePan = rectPanel.localScale;
@@ -174,7 +173,9 @@ public class UIPanelCongratulations : UIPanel {
   }
  }
  public override void Show()
- {  ShowPan = true;
+ {  // Read here: the loader shows the panel before its Start runs.
+  easyMode = Profile.GetBool(Profile.Keys.GameModeNoTime);
+  ShowPan = true;
   base.Show();
  }
  protected override void Hide()
