@@ -34,8 +34,7 @@ public class BonusTests : TestBase
 		SceneManager.SetActiveSceneName(Scenes.NameBonus);
 		NewLocalization();
 		new GameObject("camera") { tag = "MainCamera" }.AddComponent<Camera>();
-		ScreenFade fade = Add<ScreenFade>();
-		fade.uiImage = Add<Image>("black");
+		NewFade();
 		GameObject walker = Inactive("walker");
 		walker.AddComponent<Animation>().AddClip(new AnimationClip { name = "walking", length = 1f, wrapMode = WrapMode.Loop }, "walking");
 		walker.AddComponent<BonusPiople>();
@@ -47,7 +46,7 @@ public class BonusTests : TestBase
 		meshes = build.updates;
 		buy = build.gameObject.AddComponent<BonusBuildBuy>();
 		buy.button = new GameObject("buy").AddComponent<Button>();
-		buy.prefFx = Host.MakePrefab(new GameObject("fx"));
+		buy.prefFx = Prefab("fx");
 		buy.fxPos = build.transform;
 		buy.profID = 3;
 		info = buy.panel = Add<BonusInfoPanel>();
@@ -67,23 +66,20 @@ public class BonusTests : TestBase
 		panels.imgLine = new GameObject("line").AddComponent<Image>();
 		panels.panUp = new GameObject("up");
 		panels.panDown = new GameObject("down");
-		foreach (Component c in new Component[] { fade, town, build, info, panels }) c.gameObject.SetActive(true);
+		foreach (Component c in new Component[] { town, build, info, panels }) c.gameObject.SetActive(true);
 	}
 
 	bool ShownButton => buy.button.gameObject.activeSelf;
-	static bool RunTo(string scene) => Host.RunUntil(() => SceneManager.GetActiveScene().name == scene, 3f);
 
 	[Fact]
 	public void AfterALevelTheBonusesEarnedAndNotSpentAreShown()
 	{
 		Levels(3, 2);
 		SceneManager.SetActiveSceneName("Level3");
-		ScreenFade fade = Add<ScreenFade>();
-		fade.uiImage = Add<Image>("black");
-		fade.gameObject.SetActive(true);
+		NewFade();
 		Host.Frame();
 		Scenes.NextLevelScene();
-		Assert.True(RunTo(Scenes.NameBonus));
+		Assert.True(RunTo(Scenes.NameBonus, 3f));
 		Assert.Equal(4, Scenes.bonusNextLevel);
 
 		Scene();
@@ -199,18 +195,18 @@ public class BonusTests : TestBase
 		buy.ClickBuy();
 		Assert.Equal(1, buy.GetComponent<BonusBuild>().GetStadia);
 		panels.ClickPlay();
-		Assert.True(RunTo("Loading"));
+		Assert.True(RunTo("Loading", 3f));
 		Assert.Equal("Level4", Loading.Level);
 
 		Scene(); // a visit from the map: no level pending
 		Host.Frame();
 		panels.ClickPlay();
-		Assert.True(RunTo(Scenes.NameSelectLevel));
+		Assert.True(RunTo(Scenes.NameSelectLevel, 3f));
 		Scenes.bonusNextLevel = 9;
 		Scene();
 		Host.Frame();
 		panels.ClickExit();
-		Assert.True(RunTo(Scenes.NameMenu));
+		Assert.True(RunTo(Scenes.NameMenu, 3f));
 		Assert.Equal(0, Scenes.bonusNextLevel);
 	}
 

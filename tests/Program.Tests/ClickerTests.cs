@@ -18,19 +18,6 @@ public class ClickerTests : TestBase
 		public Text[] info;
 	}
 
-	static T C<T>(Transform parent, string name = null) where T : Component
-	{
-		GameObject go = new GameObject(name ?? typeof(T).Name);
-		go.transform.SetParent(parent, false);
-		return go.AddComponent<T>();
-	}
-
-	// A prefab asset: marked before its components are added, so they get no Awake.
-	static T Prefab<T>() where T : Component => Host.MakePrefab(new GameObject(typeof(T).Name)).AddComponent<T>();
-
-	static Text[] Texts(Transform parent, int n) => Enumerable.Range(0, n).Select(i => NewText("Text" + i, parent)).ToArray();
-	static Image[] Images(Transform parent, int n) => Enumerable.Range(0, n).Select(i => C<Image>(parent)).ToArray();
-
 	// The Clicker scene: CControllerSave reads 20 factories and 20 worker buttons; factories alternate
 	// between two roads; the tutorial is one element that ends after 1 s.
 	static Clicker Build()
@@ -39,122 +26,119 @@ public class ClickerTests : TestBase
 		NewLocalization();
 		Clicker k = new Clicker();
 		Transform s = Inactive("Clicker").transform;
-		Camera cam = C<Camera>(s);
+		Camera cam = Part<Camera>(s);
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0, 10, -20);
-		Transform canvas = C<Transform>(s, "CanvasFX");
+		Transform canvas = Part<Transform>(s, "CanvasFX");
 		canvas.tag = "CanvasFX";
 		s.gameObject.AddComponent<TimePause>();
-		ScreenFade fade = C<ScreenFade>(s);
-		fade.uiImage = C<Image>(fade.transform);
+		ScreenFade fade = Part<ScreenFade>(s);
+		fade.uiImage = Part<Image>(fade.transform);
 
-		k.cc = C<ClickerController>(s);
+		k.cc = Part<ClickerController>(s);
 		k.cc.numMoney = NewText("Money", k.cc.transform);
 		k.cc.numGoods = NewText("Goods", k.cc.transform);
 		k.cc.sClick = new AudioClip();
-		k.cc.cBase = C<CBase>(s);
+		k.cc.cBase = Part<CBase>(s);
 		k.cc.cBase.meshes = new[] { new Mesh(), new Mesh() };
 		k.cc.cBase.mf = k.cc.cBase.gameObject.AddComponent<MeshFilter>();
 		CClickText label = Prefab<CClickText>();
 		label.gameObject.AddComponent<RectTransform>();
 		label.txt = label.gameObject.AddComponent<Text>();
-		CNumFxController nums = C<CNumFxController>(s);
+		CNumFxController nums = Part<CNumFxController>(s);
 		nums.prefClickText = label.gameObject;
 		nums.parCanvas = canvas.gameObject;
-		CInfoPanel info = C<CInfoPanel>(s);
-		info.text = k.info = Texts(info.transform, 5);
-		info.ico = Images(info.transform, 5);
+		CInfoPanel info = Part<CInfoPanel>(s);
+		info.text = k.info = Parts<Text>(5, info.transform);
+		info.ico = Parts<Image>(5, info.transform);
 
 		CTrain train = Prefab<CTrain>();
-		train.trDirection = C<Animation>(train.transform, "Direction").transform;
-		train.trTrain = C<Transform>(train.transform, "Loco");
+		train.trDirection = Part<Animation>(train.transform, "Direction").transform;
+		train.trTrain = Part<Transform>(train.transform, "Loco");
 		train.clipRoads = new[] { new AnimationClip { length = 3f }, new AnimationClip { length = 3f } };
 		CTrainPanel panel = Prefab<CTrainPanel>();
 		panel.txt = NewText("Num", panel.transform);
 		train.prefTrainPanel = panel.gameObject;
-		k.trains = C<CControllerTrain>(s);
+		k.trains = Part<CControllerTrain>(s);
 		k.trains.prefTrain = train.gameObject;
 
-		k.tabs = C<CPanelController>(s);
-		k.tabs.panelBuilds = C<Transform>(s, "Builds").gameObject;
-		k.tabs.panelWorker = C<Transform>(s, "Workers").gameObject;
-		k.tabs.buttonBuild = C<Button>(s);
-		k.tabs.buttonWorker = C<Button>(s);
+		k.tabs = Part<CPanelController>(s);
+		k.tabs.panelBuilds = Part<Transform>(s, "Builds").gameObject;
+		k.tabs.panelWorker = Part<Transform>(s, "Workers").gameObject;
+		k.tabs.buttonBuild = Part<Button>(s);
+		k.tabs.buttonWorker = Part<Button>(s);
 		k.tabs.txtBuild = NewText("Builds", s);
 		k.tabs.txtWorker = NewText("Workers", s);
-		GameObject fx = Host.MakePrefab(new GameObject("FxUpdate"));
+		GameObject fx = Prefab("FxUpdate");
 		for (int i = 0; i < 20; i++)
 		{
-			CBuild b = C<CBuild>(s, "Factory" + i);
+			CBuild b = Part<CBuild>(s, "Factory" + i);
 			b.transform.position = new Vector3(5 * i + 5, 0, 10);
 			b.roadID = i % 2;
 			b.fxUpdate = fx;
 			b.meshBuild = b.gameObject.AddComponent<MeshRenderer>();
-			JobPointer p = C<JobPointer>(b.transform);
+			JobPointer p = Part<JobPointer>(b.transform);
 			p.gameObject.AddComponent<MeshRenderer>();
 			p.meshFilter = p.gameObject.AddComponent<MeshFilter>();
-			CButton c = k.fac[i] = C<CButton>(k.tabs.panelBuilds.transform);
+			CButton c = k.fac[i] = Part<CButton>(k.tabs.panelBuilds.transform);
 			c.gameObject.AddComponent<CInfoElement>();
 			c.balanceCost = 50 * (i + 1);
 			c.balanceGoods = 5 * (i + 1);
 			c.build = b;
 			c.button = c.gameObject.AddComponent<Button>();
-			c.imageBuild = C<Image>(c.transform);
+			c.imageBuild = Part<Image>(c.transform);
 			c.numLevel = NewText("Level", c.transform);
-			c.panMoney = C<Transform>(c.transform, "PanMoney").gameObject;
+			c.panMoney = Part<Transform>(c.transform, "PanMoney").gameObject;
 			c.numMoney = NewText("Cost", c.panMoney.transform);
 
-			CButtonWorker w = k.wk[i] = C<CButtonWorker>(k.tabs.panelWorker.transform);
+			CButtonWorker w = k.wk[i] = Part<CButtonWorker>(k.tabs.panelWorker.transform);
 			w.gameObject.AddComponent<CInfoElement>();
 			w.cost = 100 * (i + 1);
 			w.timeWork = 30;
 			w.goodsAdd = i + 1;
 			w.timeToAddGoods = 2;
-			w.blockWorkers = C<CBlockPanelWorkers>(w.transform);
+			w.blockWorkers = Part<CBlockPanelWorkers>(w.transform);
 			w.blockWorkers.num = NewText("Num", w.blockWorkers.transform);
-			w.blockWorkers.timer = C<Image>(w.blockWorkers.transform);
+			w.blockWorkers.timer = Part<Image>(w.blockWorkers.transform);
 			w.button = w.gameObject.AddComponent<Button>();
-			w.imageBuild = C<Image>(w.transform);
-			w.ImageMoney = C<Image>(w.transform);
+			w.imageBuild = Part<Image>(w.transform);
+			w.ImageMoney = Part<Image>(w.transform);
 			w.numMoney = NewText("Cost", w.transform);
 		}
-		CControllerSave save = C<CControllerSave>(s);
+		CControllerSave save = Part<CControllerSave>(s);
 		save.builds = k.fac.Select(c => c.build).ToArray();
 		save.workers = k.wk;
 
-		k.credit = C<CBlockMoney>(s);
+		k.credit = Part<CBlockMoney>(s);
 		k.credit.creditCount = 1000;
-		k.credit.panCredit = C<Transform>(k.credit.transform, "PanCredit").gameObject;
-		k.credit.butPay = C<Button>(k.credit.panCredit.transform);
-		Text[] t = Texts(k.credit.panCredit.transform, 3);
+		k.credit.panCredit = Part<Transform>(k.credit.transform, "PanCredit").gameObject;
+		k.credit.butPay = Part<Button>(k.credit.panCredit.transform);
+		Text[] t = Parts<Text>(3, k.credit.panCredit.transform);
 		(k.credit.text, k.credit.textNoMoney, k.credit.money) = (t[0], t[1], t[2]);
 
-		HelpController help = C<HelpController>(s);
+		HelpController help = Part<HelpController>(s);
 		help.showClickToStartOnSkip = false;
-		HelpElements els = C<HelpElements>(s);
-		els.elements = new[] { C<HelpElement>(els.transform) };
+		HelpElements els = Part<HelpElements>(s);
+		els.elements = new[] { Part<HelpElement>(els.transform) };
 		els.elements[0].pause = 1f;
-		UICharactersGame chars = C<UICharactersGame>(s);
-		chars.face = Images(chars.transform, 2);
-		chars.dialogFon = Images(chars.transform, 2);
-		chars.dialogText = Texts(chars.transform, 2);
-		chars.nameText = Texts(chars.transform, 2);
-		chars.buttons = Texts(chars.transform, 2);
-		k.ui = C<UIButtonsInGame>(s);
-		k.ui.butMenu = C<Button>(k.ui.transform);
+		UICharactersGame chars = Part<UICharactersGame>(s);
+		chars.face = Parts<Image>(2, chars.transform);
+		chars.dialogFon = Parts<Image>(2, chars.transform);
+		chars.dialogText = Parts<Text>(2, chars.transform);
+		chars.nameText = Parts<Text>(2, chars.transform);
+		chars.buttons = Parts<Text>(2, chars.transform);
+		k.ui = Part<UIButtonsInGame>(s);
+		k.ui.butMenu = Part<Button>(k.ui.transform);
 		NewText("Text", k.ui.butMenu.transform);
 
-		UIPanelMenuInClicker menu = Prefab<UIPanelMenuInClicker>();
-		menu.texts = Texts(menu.transform, 6);
-		UIPanelReplayClicker replay = Prefab<UIPanelReplayClicker>();
-		replay.texts = Texts(replay.transform, 4);
-		UIPanelCongratulationsClicker congr = Prefab<UIPanelCongratulationsClicker>();
-		congr.texts = Texts(congr.transform, 4);
+		UIPanelMenuInClicker menu = Prefab<UIPanelMenuInClicker>(6);
+		UIPanelReplayClicker replay = Prefab<UIPanelReplayClicker>(4);
+		UIPanelCongratulationsClicker congr = Prefab<UIPanelCongratulationsClicker>(4);
 		FxFireworksOnScreen fw = Prefab<FxFireworksOnScreen>();
-		fw.prefFireworks = Host.MakePrefab(new GameObject("Firework"));
+		fw.prefFireworks = Prefab("Firework");
 		fw.clipBoom = new[] { new AudioClip() };
 		congr.prefFxFireworksOnScreen = fw.gameObject;
-		UIPanelLoader loader = C<UIPanelLoader>(s);
+		UIPanelLoader loader = Part<UIPanelLoader>(s);
 		loader.panelsTip = new[] { UIPanels.Menu, UIPanels.RestartLevel, UIPanels.Congratulations };
 		loader.panels = new[] { menu.gameObject, replay.gameObject, congr.gameObject };
 
@@ -290,7 +274,7 @@ public class ClickerTests : TestBase
 		Assert.Equal("The loan is paid off!", c.texts[2].text);
 		Assert.NotNull(Object.FindObjectOfType<FxFireworksOnScreen>());
 		c.Click();
-		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == Scenes.NameClickerFinal, 2f));
+		Assert.True(RunTo(Scenes.NameClickerFinal));
 	}
 
 	[Fact]
@@ -308,7 +292,7 @@ public class ClickerTests : TestBase
 		Assert.True(TimePause.Pause);
 		(long money, long goods) = (ClickerController.Money, ClickerController.Goods);
 		Object.FindObjectOfType<UIPanelMenuInClicker>().ClickOnEXITMENU();
-		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == Scenes.NameMenu, 2f));
+		Assert.True(RunTo(Scenes.NameMenu));
 
 		Clicker n = Build();
 		Host.Frame();
@@ -330,13 +314,11 @@ public class ClickerTests : TestBase
 		CControllerSave.Save();
 		// Past the 3 s throttle only the reset keeps the leaving save from overwriting the reset.
 		Host.Run(3.1f);
-		Input.SetKey(KeyCode.Escape, true);
-		Host.Frame();
-		Input.SetKey(KeyCode.Escape, false);
+		Key(KeyCode.Escape);
 		Assert.True(TimePause.Pause);
 		Object.FindObjectOfType<UIPanelMenuInClicker>().ClickOnREPLAY();
 		Object.FindObjectOfType<UIPanelReplayClicker>().ClickOnYes();
-		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Loading", 2f));
+		Assert.True(RunTo("Loading"));
 		Assert.Equal(Scenes.NameClicker, Loading.Level);
 
 		Clicker n = Build();

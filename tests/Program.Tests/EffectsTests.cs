@@ -4,7 +4,6 @@ using Xunit;
 
 public class EffectsTests : TestBase
 {
-	static GameObject Prefab(string name) => Host.MakePrefab(new GameObject(name));
 	static int Count(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
 
 	[Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -12,29 +11,12 @@ public class HelpPauseTests : TestBase
 	UICharactersGame ui;
 	HelpSkipBut skip;
 
-	static T Part<T>(Component parent, string name = null) where T : Component
-	{
-		GameObject go = new GameObject(name ?? typeof(T).Name);
-		go.transform.SetParent(parent.transform, false);
-		return go.AddComponent<T>();
-	}
-
-	static T[] Parts<T>(int n, Component parent) where T : Component => Enumerable.Range(0, n).Select(i => Part<T>(parent)).ToArray();
-
-	/// <summary>A panel prefab as Unity holds it: root with the panel script and its texts[].</summary>
-	static GameObject Prefab<T>(int texts) where T : UIPanel
-	{
-		T p = Host.MakePrefab(new GameObject(typeof(T).Name)).AddComponent<T>();
-		typeof(T).GetField("texts").SetValue(p, Parts<Text>(texts, p));
-		return p.gameObject;
-	}
-
 	/// <summary>The level with its pause menu's panels, Escape (ControllerGameInput) and the menu button.</summary>
 	void Level()
 	{
 		level = LevelScene.Build(NewLocalization(), true, 1, (Goods.Cash, 10));
 		level.Panels.panelsTip = new[] { UIPanels.Menu, UIPanels.RestartLevel, UIPanels.ExitToMenu, UIPanels.QuestionExit };
-		level.Panels.panels = new[] { Prefab<UIPanelMenu>(6), Prefab<UIPanelReplay>(4), Prefab<UIPanelExitToMenu>(4), Prefab<UIPanelExitGame>(3) };
+		level.Panels.panels = new[] { Prefab<UIPanelMenu>(6).gameObject, Prefab<UIPanelReplay>(4).gameObject, Prefab<UIPanelExitToMenu>(4).gameObject, Prefab<UIPanelExitGame>(3).gameObject };
 		Add<ControllerGameInput>().gameObject.SetActive(true);
 		buttons = Add<UIButtonsInGame>();
 		Part<Text>(buttons.butMenu = Part<Button>(buttons));
@@ -67,13 +49,6 @@ public class HelpPauseTests : TestBase
 		setup(e);
 		e.gameObject.SetActive(true);
 		return e;
-	}
-
-	static void Key(KeyCode key)
-	{
-		Input.SetKey(key, true);
-		Host.Frame();
-		Input.SetKey(key, false);
 	}
 
 	T Open<T>(Action click) where T : UIPanel
@@ -184,14 +159,10 @@ public class HelpPauseTests : TestBase
 		UIPanelReplay ask = Open<UIPanelReplay>(menu.ClickOnREPLAY);
 		Assert.Equal("Restart the level?", ask.texts[0].text);
 		ask.ClickOnYes();
-		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Loading", 1f));
+		Assert.True(RunTo("Loading", 1f));
 		Assert.False(TimePause.Pause);
-		NewLocalization();
-		Loading loading = Add<Loading>();
-		loading.text = Part<Text>(loading);
-		loading.fons = new[] { Part<Image>(loading).gameObject };
-		loading.gameObject.SetActive(true);
-		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Level3", 3f));
+		NewLoading();
+		Assert.True(RunTo("Level3", 3f));
 	}
 
 	[Fact]
@@ -208,7 +179,7 @@ public class HelpPauseTests : TestBase
 
 		ask = Open<UIPanelExitToMenu>(menu.ClickOnEXITMENU);
 		ask.ClickOnYes();
-		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == Scenes.NameMenu, 1f));
+		Assert.True(RunTo(Scenes.NameMenu, 1f));
 	}
 
 	[Fact]
@@ -232,7 +203,7 @@ public class HelpPauseTests : TestBase
 		bar = Bar();
 		Assert.All(bar.buts, b => Assert.True(b.gameObject.activeSelf));
 		bar.ClickOnCity(bar.buts[2]);
-		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == Scenes.NameBonus, 1f));
+		Assert.True(RunTo(Scenes.NameBonus, 1f));
 	}
 
 	[Fact]

@@ -20,30 +20,15 @@ public class LanguageTests : TestBase
 		// Unity's loader fills the scenes the game switches to.
 		SceneManager.sceneLoaded += (s, mode) =>
 		{
-			if (s.name == "Loading")
-			{
-				NewLocalization(true);
-				Loading l = Add<Loading>();
-				l.text = NewText("text", l.transform);
-				l.fons = new[] { Inactive("fon", l.transform) };
-				l.gameObject.SetActive(true);
-			}
+			if (s.name == "Loading") NewLoading(true);
 			if (s.name == "Menu") menu = Menu();
 		};
-	}
-
-	static void Fade()
-	{
-		ScreenFade f = Add<ScreenFade>();
-		f.uiImage = Inactive("image", f.transform).AddComponent<Image>();
-		f.gameObject.AddComponent<TimePause>();
-		f.gameObject.SetActive(true);
 	}
 
 	SceneMenuUI Menu()
 	{
 		NewLocalization(true);
-		Fade();
+		NewFade(timePause: true);
 		UIPanelLoader loader = Add<UIPanelLoader>();
 		loader.panelsTip = new[] { UIPanels.SelectLanguage };
 		loader.panels = new[] { panel };
@@ -59,12 +44,8 @@ public class LanguageTests : TestBase
 	// The flag screen: a GUI camera that picks MGUI buttons, three flags, a bank per flag on a shared material.
 	static SceneSelectFlag FlagScreen()
 	{
-		Fade();
-		GameObject cam = Inactive("CameraGUI");
-		cam.tag = "CameraGUI";
-		cam.AddComponent<Camera>();
-		cam.AddComponent<ControllerInput>();
-		cam.SetActive(true);
+		NewFade(timePause: true);
+		GuiCamera();
 		SceneSelectFlag screen = Add<SceneSelectFlag>();
 		Multilanguage ml = screen.gameObject.AddComponent<Multilanguage>();
 		ml.banks = new MultilanguageBank[3];
@@ -93,7 +74,7 @@ public class LanguageTests : TestBase
 	{
 		Application.SetSystemLanguage(SystemLanguage.German);
 		SceneSelectLanguage select = FirstScene.CreateLanguageScreen();
-		Fade();
+		NewFade(timePause: true);
 		Host.Frame();
 		Assert.Equal("Sprache wählen", select.text.text);
 
@@ -126,9 +107,7 @@ public class LanguageTests : TestBase
 		Assert.False(p.gameObject.activeSelf);
 		p = Open();
 		p.ClickSelectLanguage(3);
-		Input.SetKey(KeyCode.Escape, true);
-		Host.Frame();
-		Input.SetKey(KeyCode.Escape, false);
+		Key(KeyCode.Escape);
 		Assert.False(p.gameObject.activeSelf);
 
 		p = Open();
@@ -150,10 +129,7 @@ public class LanguageTests : TestBase
 	{
 		SceneSelectFlag screen = FlagScreen();
 		Host.Frame();
-		Input.SetMousePosition(Object.FindObjectOfType<Camera>().WorldToScreenPoint(screen.flags[1].transform.position));
-		Input.SetMouseButton(0, true);
-		Host.Frame();
-		Input.SetMouseButton(0, false);
+		Click(Object.FindObjectOfType<Camera>(), screen.flags[1]);
 		MultilanguageBank bank = screen.GetComponent<Multilanguage>().banks[1];
 		Assert.Same(bank.textures[0], bank.materials[0].mainTexture);
 		Assert.Equal(1, Profile.GetInt(Profile.Keys.MultilanguageTicLang));

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -9,32 +8,13 @@ public class LevelProgressTests : TestBase
 {
 	LevelScene level;
 
-	static T Part<T>(Transform parent) where T : Component
-	{
-		GameObject go = new GameObject(typeof(T).Name);
-		go.transform.SetParent(parent, false);
-		return go.AddComponent<T>();
-	}
-
-	static T[] Parts<T>(int n, Transform parent) where T : Component => Enumerable.Range(0, n).Select(i => Part<T>(parent)).ToArray();
-
-	static GameObject Prefab(string name) => Host.MakePrefab(new GameObject(name));
-
-	/// <summary>A panel prefab as Unity holds it: root with the panel script and its texts[].</summary>
-	static T Panel<T>(int texts) where T : UIPanel
-	{
-		T p = Prefab(typeof(T).Name).AddComponent<T>();
-		typeof(T).GetField("texts").SetValue(p, Parts<Text>(texts, p.transform));
-		return p;
-	}
-
 	static AudioClip Clip(string name) => new AudioClip { name = name, length = 60f };
 
 	/// <summary>The helper's Level3 with its two end panels and the level's music (summer theme).</summary>
 	LevelScene Level3(params (Goods, int)[] goods)
 	{
 		level = LevelScene.Build(NewLocalization(), true, 1, goods);
-		UIPanelCongratulations c = Panel<UIPanelCongratulations>(10);
+		UIPanelCongratulations c = Prefab<UIPanelCongratulations>(10);
 		Transform t = c.transform;
 		c.numbers = Parts<Text>(6, t);
 		c.clipShock = level.Clip;
@@ -42,7 +22,7 @@ public class LevelProgressTests : TestBase
 		(c.starImage, c.starRender, c.foneExelent) = (Part<Image>(t), Part<Image>(t), Part<Image>(t));
 		(c.starTransform, c.rectPanel) = (Part<RectTransform>(t), Part<RectTransform>(t));
 		level.Panels.panelsTip = new[] { UIPanels.TimeOver, UIPanels.Congratulations };
-		level.Panels.panels = new[] { Panel<UIPanelTimeOver>(3).gameObject, c.gameObject };
+		level.Panels.panels = new[] { Prefab<UIPanelTimeOver>(3).gameObject, c.gameObject };
 		ControllerMusic music = Add<ControllerMusic>();
 		music.theme = ControllerMusic.MusicTheme.GamePlaySummer;
 		(music.clipGamePlaySummer, music.clipSlow, music.clipAmbienceSummer) = (Clip("summer"), Clip("slow"), Clip("ambience"));
@@ -71,14 +51,6 @@ public class LevelProgressTests : TestBase
 		}).ToArray();
 	}
 
-	static void Key(KeyCode k)
-	{
-		Input.SetKey(k, true);
-		Host.Frame();
-		Input.SetKey(k, false);
-	}
-
-	static string Scene => SceneManager.GetActiveScene().name;
 	static int[] Goods5 => Enumerable.Range(1, 5).Select(g => Bank.GetValue((Goods)g)).ToArray();
 	static bool Line(Profile.Keys k, int i) => Profile.GetLineBool(k)[i];
 
@@ -149,7 +121,7 @@ public class LevelProgressTests : TestBase
 		Assert.True(GUILevelTimer.IsGameOver && Time.timeScale == 0f);
 
 		over.ClickOnReplay();
-		Assert.True(Host.RunUntil(() => Scene == "Loading", 1f));
+		Assert.True(RunTo("Loading", 1f));
 		Assert.Equal(("Level3", 1f), (Loading.Level, Time.timeScale));
 	}
 
@@ -219,7 +191,7 @@ public class LevelProgressTests : TestBase
 		Assert.Equal((249, 249), (Scores.GetScoresOnLevel(3), Profile.GetInt(Profile.Keys.PlayerScores)));
 
 		p.Click();
-		Assert.True(Host.RunUntil(() => Scene == Scenes.NameBonus, 1f));
+		Assert.True(RunTo(Scenes.NameBonus, 1f));
 		Assert.Equal(4, Scenes.bonusNextLevel);
 	}
 
@@ -239,7 +211,7 @@ public class LevelProgressTests : TestBase
 		Assert.Equal(("Good job!", false, false), (p.texts[0].text, p.foneExelent.enabled, p.texts[7].gameObject.activeSelf));
 
 		p.Click();
-		Assert.True(Host.RunUntil(() => Scene == "Loading", 1f));
+		Assert.True(RunTo("Loading", 1f));
 		Assert.Equal("Level4", Loading.Level);
 	}
 }

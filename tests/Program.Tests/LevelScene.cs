@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using static TestBase;
 
 /// <summary>
 /// A small level ("Level3") as its scene holds it, with a camera 10 units above the ground looking
@@ -64,15 +65,15 @@ public class LevelScene
 		{
 			GameObject e = Obj("Element" + (i + 1), l.GUIBank.transform, false); // shown by its first value
 			e.AddComponent<Animator>();
-			(l.GUIBank.listElements[i] = e.AddComponent<GUIElementBank>()).number = Ui<Text>("number", e.transform);
+			(l.GUIBank.listElements[i] = e.AddComponent<GUIElementBank>()).number = Part<Text>(e.transform, "number");
 		}
 		l.Cloud = l.NewCloud();
 		l.Timer = l.Root<GUILevelTimer>();
-		(l.Timer.lineGreen, l.Timer.lineRed) = (Ui<Image>("green", l.Timer), Ui<Image>("red", l.Timer));
+		(l.Timer.lineGreen, l.Timer.lineRed) = (Part<Image>(l.Timer, "green"), Part<Image>(l.Timer, "red"));
 		l.Timer.panel = Obj("panel", l.Timer.transform);
-		l.Timer.textTime = Ui<Text>("time", l.Timer);
+		l.Timer.textTime = Part<Text>(l.Timer, "time");
 		l.Scores = l.Root<Scores>();
-		(l.Scores.title, l.Scores.num) = (Ui<Text>("title", l.Scores), Ui<Text>("num", l.Scores));
+		(l.Scores.title, l.Scores.num) = (Part<Text>(l.Scores, "title"), Part<Text>(l.Scores, "num"));
 		l.JobController = l.Root<JobController>();
 
 		ControllerFx fx = l.Root<ControllerFx>();
@@ -80,11 +81,11 @@ public class LevelScene
 		fx.listPref = new[] { Prefab("Framework"), l.DustFx = Prefab("Dust") };
 		l.Root<ControllerSound>().soundBase = new[] { l.Clip };
 		FXGoodsAdd goodsFx = Prefab("FXGoodsAdd").AddComponent<FXGoodsAdd>();
-		(goodsFx.ico, goodsFx.number) = (Ui<Image>("ico", goodsFx), Ui<Text>("number", goodsFx));
+		(goodsFx.ico, goodsFx.number) = (Part<Image>(goodsFx, "ico"), Part<Text>(goodsFx, "number"));
 		l.Root<ControllerGamePref>().prefFXGoodsAdd = goodsFx.gameObject;
 		l.Root<RectTransform>("CanvasLevel");
 		ScreenFade fade = l.Root<ScreenFade>();
-		fade.uiImage = Ui<Image>("image", fade);
+		fade.uiImage = Part<Image>(fade, "image");
 		fade.startFade = true;
 		l.Root<TimePause>();
 		l.Panels = l.Root<UIPanelLoader>();
@@ -166,8 +167,8 @@ public class LevelScene
 		job.balance.payGoods = price > 0 ? new[] { Goods.Cash } : new Goods[0];
 		job.balance.payCount = price > 0 ? new[] { price } : new int[0];
 		(job.inMove = Obj("inMove", go.transform).transform).localPosition = new Vector3(0, 0, -0.7f);
-		job.icoClick = Ui<MeshRenderer>("icoClick", job);
-		job.jobPointer = Ui<JobPointer>("JobPointer", job);
+		job.icoClick = Part<MeshRenderer>(job, "icoClick");
+		job.jobPointer = Part<JobPointer>(job, "JobPointer");
 		job.jobPointer.gameObject.AddComponent<MeshRenderer>();
 		job.jobPointer.meshFilter = job.jobPointer.gameObject.AddComponent<MeshFilter>();
 		job.jobPointer.green = new Mesh { name = "green" };
@@ -184,7 +185,7 @@ public class LevelScene
 			anim.AddClip(new AnimationClip { name = name, length = 1f, wrapMode = WrapMode.Loop }, name);
 		w.shadow = Renderer<MeshRenderer>("shadow", w, true);
 		Renderer<SkinnedMeshRenderer>("body", w, true);
-		WorkerThings axe = Ui<WorkerThings>("axe", w);
+		WorkerThings axe = Part<WorkerThings>(w, "axe");
 		axe.keyForShow = WorkerAnimation.swingaxe;
 		axe.gameObject.AddComponent<MeshRenderer>().enabled = false;
 		axe.gameObject.AddComponent<Animation>().AddClip(new AnimationClip { name = "Take 001", length = 1f, wrapMode = WrapMode.Loop }, "Take 001");
@@ -224,25 +225,25 @@ public class LevelScene
 	CloudPanel NewCloud()
 	{
 		CloudPanel c = Root<CloudPanel>();
-		c.rtCanvas = Ui<RectTransform>("Canvas", c);
-		c.rtPanelSize = Ui<RectTransform>("panel", c);
+		c.rtCanvas = Part<RectTransform>(c, "Canvas");
+		c.rtPanelSize = Part<RectTransform>(c, "panel");
 		c.rtPanelSize.sizeDelta = new Vector2(300, 150);
 		c.goPanel = c.rtPanelSize.gameObject;
-		c.textTitle = Ui<Text>("title", c.rtPanelSize);
+		c.textTitle = Part<Text>(c.rtPanelSize, "title");
 		Sprite[] sprites = Array.ConvertAll(new int[Enum.GetValues(typeof(Goods)).Length - 1], i => new Sprite());
 		c.lines = new CloudPanelLine[3];
 		for (int i = 0; i < 3; i++)
 		{
-			CloudPanelLine line = c.lines[i] = Ui<CloudPanelLine>("line" + i, c.rtPanelSize);
-			line.text = Ui<Text>("text", line);
-			line.icons = new[] { Ui<Image>("ico0", line), Ui<Image>("ico1", line), Ui<Image>("ico2", line) };
-			line.numbers = new[] { Ui<Text>("n0", line), Ui<Text>("n1", line), Ui<Text>("n2", line) };
+			CloudPanelLine line = c.lines[i] = Part<CloudPanelLine>(c.rtPanelSize, "line" + i);
+			line.text = Part<Text>(line, "text");
+			line.icons = new[] { Part<Image>(line, "ico0"), Part<Image>(line, "ico1"), Part<Image>(line, "ico2") };
+			line.numbers = new[] { Part<Text>(line, "n0"), Part<Text>(line, "n1"), Part<Text>(line, "n2") };
 			line.spritesRes = sprites;
 		}
-		c.lineProgress = Ui<CloudPanelProgress>("lineProgress", c.rtPanelSize);
-		(c.lineProgress.text, c.lineProgress.line) = (Ui<Text>("text", c.lineProgress), Ui<Image>("line", c.lineProgress));
-		CloudPanelInfo info = c.lineInfo = Ui<CloudPanelInfo>("lineInfo", c.rtPanelSize);
-		(info.text, info.ico) = (Ui<Text>("text", info), Ui<Image>("ico", info));
+		c.lineProgress = Part<CloudPanelProgress>(c.rtPanelSize, "lineProgress");
+		(c.lineProgress.text, c.lineProgress.line) = (Part<Text>(c.lineProgress, "text"), Part<Image>(c.lineProgress, "line"));
+		CloudPanelInfo info = c.lineInfo = Part<CloudPanelInfo>(c.rtPanelSize, "lineInfo");
+		(info.text, info.ico) = (Part<Text>(info, "text"), Part<Image>(info, "ico"));
 		(info.sNoPath, info.sNoGoods, info.sSimaphore, info.noWorkers) = (new Sprite(), new Sprite(), new Sprite(), new Sprite());
 		c.prefArrowPointer = Prefab("ArrowPointer");
 		c.prefArrowPointer.AddComponent<ArrowPointer>();
@@ -275,16 +276,10 @@ public class LevelScene
 		return go;
 	}
 
-	// A child of parent holding T (it awakes with its root).
-	static T Ui<T>(string name, Component parent) where T : Component => Obj(name, parent.transform).AddComponent<T>();
-
 	static T Renderer<T>(string name, Component parent, bool enabled) where T : Renderer
 	{
-		T r = Ui<T>(name, parent);
+		T r = Part<T>(parent, name);
 		r.enabled = enabled;
 		return r;
 	}
-
-	// A prefab asset: marked before its components are added, so they never awake.
-	static GameObject Prefab(string name) => Host.MakePrefab(new GameObject(name));
 }

@@ -8,8 +8,6 @@ using Xunit;
 
 public class LevelSelectTests : TestBase
 {
-	static T C<T>(string name = "o") where T : Component => new GameObject(name).AddComponent<T>();
-
 	// As the scene's inspector would: every unset sprite, material, object, transform, renderer or UI field gets its own.
 	static void Fill(object o)
 	{
@@ -19,7 +17,7 @@ public class LevelSelectTests : TestBase
 			if (t == typeof(Sprite) || t == typeof(Material)) f.SetValue(o, Activator.CreateInstance(t));
 			else if (t == typeof(GameObject)) f.SetValue(o, new GameObject(f.Name));
 			else if (t == typeof(Transform)) f.SetValue(o, new GameObject(f.Name).transform);
-			else if (t == typeof(Renderer)) f.SetValue(o, C<MeshRenderer>(f.Name));
+			else if (t == typeof(Renderer)) f.SetValue(o, Part<MeshRenderer>(null, f.Name));
 			else if (t == typeof(Button) || typeof(Graphic).IsAssignableFrom(t)) f.SetValue(o, new GameObject(f.Name).AddComponent(t));
 		}
 	}
@@ -45,7 +43,7 @@ public class LevelSelectTests : TestBase
 		On(Add<TimePause>());
 		On(Add<ScreenFade>());
 		var d = Add<HistoryDialogController>();
-		d.face = new Renderer[] { C<MeshRenderer>(), C<MeshRenderer>() };
+		d.face = new Renderer[] { Part<MeshRenderer>(), Part<MeshRenderer>() };
 		d.dialogPanel = new[] { new GameObject(), new GameObject() };
 		d.dialogClickToCon = new[] { NewText(), NewText() };
 		return On(d);
@@ -59,30 +57,30 @@ public class LevelSelectTests : TestBase
 		map.stopers = new TrainStopper[50];
 		for (int i = 0; i < 50; i++)
 		{
-			map.buttons[i] = C<Image>();
+			map.buttons[i] = Part<Image>();
 			map.buttons[i].transform.localPosition = new Vector3(i, 0, 0);
-			var s = map.stopers[i] = C<TrainStopper>("Stopper");
+			var s = map.stopers[i] = Part<TrainStopper>(null, "Stopper");
 			s.tag = "TrainStopper";
 			s.transform.position = new Vector3(i, 0, 0);
 			s.activate = true;
 			s.radios = 0.4f;
 			s.speedStoping = 10f;
 		}
-		map.buttonsMenu = new[] { C<Button>(), C<Button>() };
+		map.buttonsMenu = new[] { Part<Button>(), Part<Button>() };
 		map.levelTextures = Sprites(51);
 		var train = Add<SLTrain>();
-		train.trDirection = C<Animation>().transform;
+		train.trDirection = Part<Animation>().transform;
 		train.clipDirections = new[] { new AnimationClip { name = "track", length = 100f } };
-		var wheels = C<Animation>("Train");
+		var wheels = Part<Animation>(null, "Train");
 		wheels.AddClip(new AnimationClip { name = "Moving", length = 1f, wrapMode = WrapMode.Loop }, "Moving");
 		wheels.gameObject.AddComponent<MeshRenderer>();
 		wheels.transform.SetParent(train.transform, false);
 		train.trTrain = wheels.transform;
-		train.smokeBlack = C<ParticleSystem>();
+		train.smokeBlack = Part<ParticleSystem>();
 		train.listTime = Enumerable.Range(0, 50).Select(i => i * 2f).ToArray();
 		On(train);
 		marks = new[] { 2, 3 }.Select(id => { var m = Add<SLMetkaLevel>(); m.gameObject.AddComponent<Image>(); m.ButtonID = id; return On(m); }).ToArray();
-		var cloud = Host.MakePrefab(new GameObject("Cloud"));
+		var cloud = Prefab("Cloud");
 		cloud.AddComponent<SLCloud>();
 		var sky = Add<SLCloudsGenerator>();
 		sky.listClouds = new[] { cloud };
@@ -92,8 +90,6 @@ public class LevelSelectTests : TestBase
 		On(music);
 		return On(map);
 	}
-
-	static bool RunTo(string scene, float seconds = 2f) => Host.RunUntil(() => SceneManager.GetActiveScene().name == scene, seconds);
 
 	[Fact]
 	public void MapShowsLevelStatesAndPlaysTheSelectedLevelThroughLoadingOrGoesBackToMenu()
@@ -126,10 +122,7 @@ public class LevelSelectTests : TestBase
 		map.ClickLevel(2); // the second click within 0.3 s plays
 		Assert.False(Music.GetMusic().Playing);
 		Assert.True(RunTo("Loading"));
-		var loading = Add<Loading>();
-		loading.text = NewText();
-		loading.fons = new[] { new GameObject() };
-		On(loading);
+		NewLoading();
 		Assert.True(RunTo("Level3", 3f));
 		Assert.Equal(new[] { "Loading", "Level3" }, SceneManager.LoadedScenes);
 
@@ -198,17 +191,6 @@ public class LevelSelectTests : TestBase
 		Assert.True(map.transform.position.x < 1f);
 	}
 
-	static Camera GuiCamera()
-	{
-		var go = Inactive("CameraGUI");
-		go.tag = "CameraGUI";
-		var cam = go.AddComponent<Camera>();
-		go.AddComponent<ControllerInput>();
-		go.AddComponent<SceneSelectLevelCamFx>();
-		go.SetActive(true);
-		return cam;
-	}
-
 	static T MeshButton<T>(float x) where T : MGUIButton
 	{
 		var b = Add<T>();
@@ -220,21 +202,13 @@ public class LevelSelectTests : TestBase
 		return b;
 	}
 
-	static void Click(Camera cam, Component target)
-	{
-		Input.SetMousePosition(cam.WorldToScreenPoint(target.transform.position));
-		Input.SetMouseButton(0, true);
-		Host.Frame();
-		Input.SetMouseButton(0, false);
-	}
-
 	static SceneSelectLevel Shelf(out Camera cam)
 	{
 		Profile.SetBool(Profile.Keys.FirstShowHistorySelectLevel, true);
 		Common();
-		cam = GuiCamera();
+		cam = GuiCamera(true);
 		var shelf = Add<SceneSelectLevel>();
-		shelf.buttons = new[] { C<Button>(), C<Button>() };
+		shelf.buttons = new[] { Part<Button>(), Part<Button>() };
 		shelf.levelTextures = Sprites(41);
 		shelf.buttonsBooks = Enumerable.Range(0, 4).Select(i =>
 		{
@@ -288,7 +262,7 @@ public class LevelSelectTests : TestBase
 	[Fact]
 	public void HoverOnAMeshButtonShowsItsDescriptionAfterItsDelay()
 	{
-		Camera cam = GuiCamera();
+		Camera cam = GuiCamera(true);
 		var desc = Add<MGUIDescriptionElement>();
 		desc.gameObject.AddComponent<MeshFilter>();
 		var shown = desc.gameObject.AddComponent<MeshRenderer>();
@@ -327,7 +301,7 @@ public class LevelSelectTests : TestBase
 	[Fact]
 	public void ABlockedButtonHidesIgnoresHoverAndRaisesOnlyItsOverBlockEvent()
 	{
-		Camera cam = GuiCamera();
+		Camera cam = GuiCamera(true);
 		var b = MeshButton<MGUIButton>(0);
 		b.blockButton = true;
 		b.blockEffect = MGUIButton.BlockEffect.Hide;

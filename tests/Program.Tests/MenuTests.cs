@@ -17,26 +17,6 @@ public class MenuTests : TestBase
 		typeof(UIPanel).GetField("showing", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
-	static T Part<T>(Transform parent, string name = null) where T : Component
-	{
-		GameObject go = new GameObject(name ?? typeof(T).Name);
-		go.transform.SetParent(parent, false);
-		return go.AddComponent<T>();
-	}
-
-	static T[] Parts<T>(int n, Transform parent) where T : Component
-	{
-		return Enumerable.Range(0, n).Select(i => Part<T>(parent, typeof(T).Name + i)).ToArray();
-	}
-
-	/// <summary>A panel prefab as Unity holds it: root with the panel script and its texts[].</summary>
-	static T Prefab<T>(int texts) where T : UIPanel
-	{
-		T p = Host.MakePrefab(new GameObject(typeof(T).Name)).AddComponent<T>();
-		typeof(T).GetField("texts").SetValue(p, Parts<Text>(texts, p.transform));
-		return p;
-	}
-
 	static GameObject[] Panels()
 	{
 		UIPanelOptions o = Prefab<UIPanelOptions>(8);
@@ -65,9 +45,7 @@ public class MenuTests : TestBase
 		SceneManager.SetActiveSceneName(Scenes.NameMenu);
 		NewLocalization();
 		Add<TimePause>().gameObject.SetActive(true);
-		ScreenFade fade = Add<ScreenFade>();
-		fade.uiImage = Part<Image>(fade.transform);
-		fade.gameObject.SetActive(true);
+		NewFade();
 		loader = Add<UIPanelLoader>();
 		loader.panelsTip = new[] { UIPanels.Options, UIPanels.Profile, UIPanels.ProfileRemove, UIPanels.Scores, UIPanels.SelectGameMode, UIPanels.QuestionExit };
 		loader.panels = Panels();
@@ -91,13 +69,6 @@ public class MenuTests : TestBase
 		return loader.GetComponentInChildren<T>();
 	}
 
-	static void Escape()
-	{
-		Input.SetKey(KeyCode.Escape, true);
-		Host.Frame();
-		Input.SetKey(KeyCode.Escape, false);
-	}
-
 	[Fact]
 	public void MenuLabelsItsButtonsWelcomesTheFirstPlayerAndMakesRoomForAPanel()
 	{
@@ -113,7 +84,7 @@ public class MenuTests : TestBase
 		Assert.Equal("Options", panel.texts[0].text);
 		Host.Run(1f);
 		Assert.True(menu.buttons.localPosition.y < -490f);
-		Escape();
+		Key(KeyCode.Escape);
 		Host.Run(0.5f);
 		Assert.False(panel.gameObject.activeSelf);
 		Assert.InRange(menu.buttons.localPosition.y, -1f, 0f);
@@ -152,7 +123,7 @@ public class MenuTests : TestBase
 		p = loader.GetComponentInChildren<UIPanelProfiie>();
 		Assert.Equal(new[] { "Ann", "" }, p.inputs.Take(2).Select(f => f.text));
 		Assert.False(Profile.PlayerIs(1) || p.butsRemove[0].interactable);
-		Escape();
+		Key(KeyCode.Escape);
 		Assert.Equal("Welcome, Ann!", menu.texts[6].text);
 	}
 
@@ -249,13 +220,13 @@ public class MenuTests : TestBase
 		UIPanelSelectMode m = Open<UIPanelSelectMode>(menu.ClickPlay);
 		Assert.Equal(1, m.paramID);
 		m.ClickOnAPPLY();
-		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == Scenes.NameHistory, 2f));
+		Assert.True(RunTo(Scenes.NameHistory));
 		Assert.True(Profile.GetBool(Profile.Keys.FirstShowHistory));
 
 		Menu();
 		menu.ClickPlay();
 		Assert.Null(loader.GetComponentInChildren<UIPanel>());
-		Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == Scenes.NameSelectLevel, 2f));
+		Assert.True(RunTo(Scenes.NameSelectLevel));
 	}
 
 	[Fact]

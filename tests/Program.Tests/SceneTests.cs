@@ -9,16 +9,6 @@ public class SceneTests : TestBase
 {
 	static string Active => SceneManager.GetActiveScene().name;
 
-	/// <summary>The scene's ScreenFade with its Image, as every scene holds one.</summary>
-	static ScreenFade NewFade(bool startFade = false)
-	{
-		ScreenFade fade = Add<ScreenFade>();
-		fade.uiImage = Inactive("FadeImage", fade.transform).AddComponent<Image>();
-		fade.startFade = startFade;
-		fade.gameObject.SetActive(true);
-		return fade;
-	}
-
 	static T Awake<T>(T c) where T : Component
 	{
 		c.gameObject.SetActive(true);
@@ -34,12 +24,7 @@ public class SceneTests : TestBase
 		Loading loading = null;
 		SceneManager.sceneLoaded += (scene, mode) =>
 		{
-			if (scene.name != "Loading") return;
-			NewLocalization();
-			loading = Add<Loading>();
-			loading.text = NewText("Text", loading.transform);
-			loading.fons = new[] { Inactive("Logo", loading.transform), Inactive("Fon", loading.transform) };
-			Awake(loading);
+			if (scene.name == "Loading") loading = NewLoading(fons: 2);
 		};
 		SceneManager.SetActiveSceneName(Scenes.NameMenu);
 		NewLocalization();
@@ -51,12 +36,12 @@ public class SceneTests : TestBase
 		Host.Run(0.4f);
 		Assert.True(fade.uiImage.gameObject.activeSelf);
 		Assert.Equal(Scenes.NameMenu, Active);
-		Assert.True(Host.RunUntil(() => Active == "Loading", 1f));
+		Assert.True(RunTo("Loading", 1f));
 		Host.Run(0.9f);
 		Assert.True(loading.fons[0].activeSelf);
 		Assert.False(loading.fons[1].activeSelf);
 		Assert.StartsWith("Loading.", loading.text.text);
-		Assert.True(Host.RunUntil(() => Active == "Level3", 2f));
+		Assert.True(RunTo("Level3"));
 	}
 
 	[Fact]
@@ -69,7 +54,7 @@ public class SceneTests : TestBase
 		TimePause.Pause = true;
 		ScreenFade.SwitchScene(Scenes.NameMenu, false);
 		ScreenFade.QuitGame();
-		Assert.True(Host.RunUntil(() => Active == Scenes.NameMenu, 1f));
+		Assert.True(RunTo(Scenes.NameMenu, 1f));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Application.QuitCalled);
 
@@ -221,7 +206,7 @@ public class SceneTests : TestBase
 
 		Assert.True(Host.RunUntil(() => !dialog.isPlaying, 1f));
 		Assert.False(dialog.dialogPanel[0].activeSelf || dialog.dialogPanel[1].activeSelf || dialog.face[0].enabled);
-		Assert.True(Host.RunUntil(() => Active == Scenes.NameSelectLevel, 1f));
+		Assert.True(RunTo(Scenes.NameSelectLevel, 1f));
 	}
 
 	[Fact]
@@ -242,7 +227,7 @@ public class SceneTests : TestBase
 		Awake(dialog);
 		Host.Frame();
 		dialog.Skip();
-		Assert.True(Host.RunUntil(() => Active == Scenes.NameClicker, 1f));
+		Assert.True(RunTo(Scenes.NameClicker, 1f));
 	}
 
 	[Fact]
@@ -264,7 +249,7 @@ public class SceneTests : TestBase
 		store.ClickBuyMacStore();
 		Assert.Single(Application.OpenedUrls);
 		demo.Back();
-		Assert.True(Host.RunUntil(() => Active == Scenes.NameMenu, 1f));
+		Assert.True(RunTo(Scenes.NameMenu, 1f));
 	}
 
 	[Fact]
@@ -284,7 +269,7 @@ public class SceneTests : TestBase
 		Assert.False(ScreenFade.Playing);
 
 		Host.Step = 0.1f;
-		Assert.True(Host.RunUntil(() => Active == "Loading", 7f));
+		Assert.True(RunTo("Loading", 7f));
 		Assert.InRange(Time.time, 10f, 11f);
 		Assert.Equal(Scenes.NameBonus, Loading.Level);
 	}
@@ -292,7 +277,7 @@ public class SceneTests : TestBase
 	[Fact]
 	public void TheMenuSkyFillsWithDriftingCloudsEyesBlinkAndTheTrainRuns()
 	{
-		GameObject cloud = Host.MakePrefab(new GameObject("Cloud"));
+		GameObject cloud = Prefab("Cloud");
 		cloud.transform.localScale = new Vector3(5f, 5f, 5f);
 		cloud.AddComponent<MeshRenderer>().sharedMaterial = new Material();
 		cloud.GetComponent<MeshRenderer>().sharedMaterial.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 1f));
