@@ -4,14 +4,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 
     /// <summary>A clip is only a name, a length and a wrap mode; the host makes it: new AnimationClip { name = "run", length = 2f }.</summary>
     public class AnimationClip : Object
     {
         public float length { get; set; }
         public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; } = true;
     }
 
     public class AnimationState
@@ -22,15 +21,9 @@ namespace UnityEngine
         public float time { get; set; }
         public float speed { get; set; } = 1f;
         public float length => clip == null ? 0f : clip.length;
-        public float normalizedTime
-        {
-            get => length == 0f ? 0f : time / length;
-            set => time = value * length;
-        }
         public WrapMode wrapMode { get; set; }
         /// <summary>A state plays while enabled.</summary>
         public bool enabled { get; set; }
-        public float weight { get; set; }
 
         internal WrapMode EffectiveWrap
         {
@@ -46,15 +39,13 @@ namespace UnityEngine
 
     /// <summary>
     /// Legacy animation: playing states advance by Time.deltaTime × speed each frame (after Update). A Once clip stops at
-    /// its length (time back to 0); Loop, PingPong and ClampForever keep playing with time growing.
+    /// its length (time back to 0); Loop keeps playing with time growing.
     /// </summary>
     public class Animation : Behaviour
     {
         List<AnimationState> states = new List<AnimationState>();
-        AnimationClip _clip;
         WrapMode _wrapMode;
 
-        public AnimationClip clip { get => _clip; set => _clip = value; }
         public WrapMode wrapMode { get => _wrapMode; set => _wrapMode = value; }
 
         public AnimationState this[string name]
@@ -75,8 +66,6 @@ namespace UnityEngine
             s.wrapMode = clip.wrapMode;
         }
 
-        public int GetClipCount() => states.Count;
-
         public bool isPlaying
         {
             get
@@ -92,14 +81,9 @@ namespace UnityEngine
             return s != null && s.enabled;
         }
 
-        /// <summary>Plays the default clip: `clip` (added under its name if needed), else the first state.</summary>
+        /// <summary>Plays the first state.</summary>
         public bool Play()
         {
-            if (_clip != null)
-            {
-                if (this[_clip.name] == null) AddClip(_clip, _clip.name);
-                return Play(_clip.name);
-            }
             return states.Count > 0 && Play(states[0].name);
         }
 
@@ -111,19 +95,12 @@ namespace UnityEngine
             foreach (AnimationState o in states)
                 if (o != s && o.enabled) { o.enabled = false; o.time = 0f; }
             s.enabled = true;
-            s.weight = 1f;
             return true;
         }
 
         public void Stop()
         {
             foreach (AnimationState s in states) { s.enabled = false; s.time = 0f; }
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState s = this[name];
-            if (s != null) { s.enabled = false; s.time = 0f; }
         }
 
         // Unity advances animations after the scripts' Update, before LateUpdate.
@@ -151,7 +128,7 @@ namespace UnityEngine
                 copy.Add(new AnimationState
                 {
                     owner = this, name = s.name, clip = s.clip, time = s.time, speed = s.speed,
-                    wrapMode = s.wrapMode, enabled = s.enabled, weight = s.weight,
+                    wrapMode = s.wrapMode, enabled = s.enabled,
                 });
             states = copy;
         }
@@ -160,7 +137,6 @@ namespace UnityEngine
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject => Activator.CreateInstance<T>();
-        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type);
     }
 
     public class StateMachineBehaviour : ScriptableObject
@@ -168,13 +144,7 @@ namespace UnityEngine
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
-    public struct AnimatorStateInfo
-    {
-        public int shortNameHash { get; internal set; }
-        public int fullPathHash { get; internal set; }
-        public float normalizedTime { get; internal set; }
-        public bool IsName(string name) => Animator.StringToHash(name) == shortNameHash;
-    }
+    public struct AnimatorStateInfo { }
 
     /// <summary>
     /// Plain Animator: Play records the state; entering a state (another one, or the same with an explicit
@@ -217,11 +187,7 @@ namespace UnityEngine
             CurrentStateHash = hash;
             EnterCount++;
             if (name == null || !behaviours.TryGetValue(name, out var list)) return;
-            var info = new AnimatorStateInfo
-            {
-                shortNameHash = hash, fullPathHash = StringToHash("Base Layer." + name),
-                normalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime,
-            };
+            var info = new AnimatorStateInfo();
             foreach (StateMachineBehaviour b in list.ToArray()) b.OnStateEnter(this, info, layer < 0 ? 0 : layer);
         }
 

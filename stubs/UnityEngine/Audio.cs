@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public AudioClip clip { get => _clip; set => _clip = value; }
         public float volume { get => _volume; set => _volume = Mathf.Clamp01(value); }
-        public float pitch { get => _pitch; set => _pitch = value; }
         public bool loop { get => _loop; set => _loop = value; }
         public bool mute { get => _mute; set => _mute = value; }
         public float time { get => _time; set => _time = value; }
@@ -33,10 +32,6 @@ namespace UnityEngine
             if (_time >= _clip.length || _time < 0f) _time = 0f;
             _playing = true;
         }
-
-        public void Stop() { _playing = false; _time = 0f; }
-        public void Pause() => _playing = false;
-        public void UnPause() { if (_clip != null) _playing = true; }
 
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
 
@@ -62,7 +57,6 @@ namespace UnityEngine
     {
         bool _playing;
         public bool isPlaying => _playing;
-        public bool isStopped => !_playing;
 
         public void Play(bool withChildren = true) { foreach (var p in Systems(withChildren)) p._playing = true; }
         public void Stop(bool withChildren = true) { foreach (var p in Systems(withChildren)) p._playing = false; }

@@ -1,11 +1,10 @@
 // Plain stand-in for the Unity engine (headless): the event system's state and pointer handler interfaces.
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerEnterHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
 
     public class EventSystem : MonoBehaviour
     {
@@ -29,20 +28,5 @@ namespace UnityEngine.EventSystems
         public bool IsPointerOverGameObject() => PointerOverGameObject;
     }
 
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem) { }
-        public bool used { get; private set; }
-        public void Use() => used = true;
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public InputButton button { get; set; }
-    }
+    public class PointerEventData { }
 }

@@ -111,7 +111,7 @@ namespace UnityEngine
                 for (Type t = type; t != null && t != typeof(Object); t = t.BaseType)
                     foreach (var f in t.GetFields(Declared))
                     {
-                        if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsNotSerialized || f.IsInitOnly) continue;
+                        if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || (f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) continue;
                         Type ft = f.FieldType;
                         if (ft == typeof(string) || (ft.IsArray && ft.GetArrayRank() == 1) ||
                             (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))

@@ -1,5 +1,4 @@
 // Plain stand-in for the Unity engine (headless): GUI.Label, WWW without network, MovieTexture, TextAsset.
-using System;
 using System.IO;
 using System.Text;
 
@@ -21,35 +20,29 @@ namespace UnityEngine
     }
 
     /// <summary>No network: done at once, without error, with a blank texture.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         Texture2D _texture;
         public WWW(string url) { this.url = url; }
         public string url { get; }
         public bool isDone => true;
-        public string error => null;
-        public float progress => 1f;
         public Texture2D texture => _texture ??= new Texture2D(1, 1) { name = Path.GetFileNameWithoutExtension(url ?? "") };
-        public void Dispose() { }
     }
 
-    /// <summary>isPlaying between Play and Stop or Pause.</summary>
+    /// <summary>isPlaying between Play and Stop.</summary>
     public class MovieTexture : Texture
     {
         public bool isPlaying { get; private set; }
-        public bool loop { get; set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
     }
 
-    /// <summary>Host side: new TextAsset(text) or TextAsset.FromFile(path); text decodes the bytes as UTF-8.</summary>
+    /// <summary>Host side: TextAsset.FromFile(path); text decodes the bytes as UTF-8.</summary>
     public class TextAsset : Object
     {
         byte[] _bytes = new byte[0];
 
         public TextAsset() { }
-        public TextAsset(string text) { _bytes = Encoding.UTF8.GetBytes(text ?? ""); }
 
         public static TextAsset FromFile(string path) =>
             new TextAsset { _bytes = File.ReadAllBytes(path), name = Path.GetFileNameWithoutExtension(path) };

@@ -1,13 +1,11 @@
 // Plain stand-in for the Unity engine (headless): Object, GameObject, Component, Behaviour, MonoBehaviour, Transform, RectTransform.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 
     public enum Space { World = 0, Self = 1 }
 
@@ -23,8 +21,6 @@ namespace UnityEngine
             get => this is Component c && c.go != null ? c.go.name : objName;
             set { if (this is Component c && c.go != null) c.go.name = value; else objName = value; }
         }
-
-        public int GetInstanceID() => id;
 
         /// <summary>Called on each component (or other Object) of a clone after Instantiate has
         /// copied its fields, before Awake: deep-copy private state here.</summary>
@@ -54,7 +50,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (!Dead(obj)) Engine.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!Dead(obj)) Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -63,23 +58,14 @@ namespace UnityEngine
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindAll(typeof(T)).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindAll(type).ToArray();
         public static T FindObjectOfType<T>() where T : Object => (T)Engine.FindAll(typeof(T)).FirstOrDefault();
-        public static Object FindObjectOfType(Type type) => Engine.FindAll(type).FirstOrDefault();
 
         public static T Instantiate<T>(T original) where T : Object =>
             (T)Engine.Clone(original, null, false, false, default, default);
         public static T Instantiate<T>(T original, Transform parent) where T : Object =>
             (T)Engine.Clone(original, parent, false, false, default, default);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)Engine.Clone(original, parent, worldPositionStays, false, default, default);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Engine.Clone(original, null, false, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Engine.Clone(original, parent, false, true, position, rotation);
-        public static Object Instantiate(Object original) => Engine.Clone(original, null, false, false, default, default);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Engine.Clone(original, null, false, true, position, rotation);
     }
 
     public sealed class GameObject : Object
@@ -90,10 +76,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool withTransform)
         {
             this.name = name;
@@ -126,20 +108,13 @@ namespace UnityEngine
             if (value) Engine.AwakeTree(this);
         }
 
-        public bool CompareTag(string t) => tagName == t;
-
         public T AddComponent<T>() where T : Component => (T)Engine.AddComponent(this, typeof(T));
         public Component AddComponent(Type componentType) => Engine.AddComponent(this, componentType);
 
         public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default; }
-        public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
-        public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => comps.Where(type.IsInstanceOfType).ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => Below(includeInactive).OfType<T>().FirstOrDefault();
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => Below(includeInactive).FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Below(includeInactive).OfType<T>().ToArray();
         public T GetComponentInParent<T>(bool includeInactive = false) => Above(includeInactive).OfType<T>().FirstOrDefault();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => Above(includeInactive).OfType<T>().ToArray();
 
         // Components of this object and its descendants, depth first; inactive objects are skipped unless asked for.
         IEnumerable<Component> Below(bool includeInactive)
@@ -169,7 +144,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => Engine.SceneObjects().FirstOrDefault(g => g.tagName == tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.SceneObjects().Where(g => g.tagName == tag).ToArray();
     }
@@ -184,33 +158,25 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string t) => go.CompareTag(t);
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public Component[] GetComponents(Type type) => go.GetComponents(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => go.GetComponentInChildren(type, includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
     }
 
     public class Behaviour : Component
     {
         bool enabledFlag = true;
         public bool enabled { get => enabledFlag; set => enabledFlag = value; }
-        public bool isActiveAndEnabled => enabledFlag && go != null && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
         public bool useGUILayout { get; set; } = true;
-        public static void print(object message) => Debug.Log(message);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -238,49 +204,30 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
 
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
-
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = lp + lr * Vector3.Scale(ls, p);
             return parentT == null ? v : parentT.TransformPoint(v);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (parentT != null) p = parentT.InverseTransformPoint(p);
             Vector3 v = Quaternion.Inverse(lr) * (p - lp);
             return new Vector3(Div(v.x, ls.x), Div(v.y, ls.y), Div(v.z, ls.z));
         }
-        public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
         public void Translate(Vector3 translation) => Translate(translation, Space.Self);
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
         public void Translate(Vector3 translation, Space relativeTo) =>
             position += relativeTo == Space.World ? translation : TransformDirection(translation);
 
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
         public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
             Quaternion q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 d = worldPosition - position;
-            if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d, worldUp);
         }
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
@@ -309,36 +256,14 @@ namespace UnityEngine
         }
         internal void CopyLocal(Transform src) { lp = src.lp; lr = src.lr; ls = src.ls; }
 
-        public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
-
-        /// <summary>A child by name, or by a relative path such as "a/b"; inactive children included.</summary>
-        public Transform Find(string n)
-        {
-            Transform cur = this;
-            foreach (var part in n.Split('/'))
-            {
-                cur = cur.children.FirstOrDefault(c => c.go.name == part);
-                if (cur == null) return null;
-            }
-            return cur;
-        }
-
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 
     public sealed class RectTransform : Transform
     {
         Vector3 anchored;
-        public Vector2 anchoredPosition { get => anchored; set => anchored = new Vector3(value.x, value.y, anchored.z); }
         public Vector3 anchoredPosition3D { get => anchored; set => anchored = value; }
         public Vector2 sizeDelta { get; set; }
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
     }
 }

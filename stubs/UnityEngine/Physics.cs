@@ -7,11 +7,10 @@ namespace UnityEngine
     /// <summary>A perspective camera looking along its transform's forward (+Z).</summary>
     public class Camera : Behaviour
     {
-        float _fov = 60f, _near = 0.3f, _far = 1000f;
+        float _fov = 60f, _near = 0.3f;
 
         public float fieldOfView { get => _fov; set => _fov = value; }
         public float nearClipPlane { get => _near; set => _near = value; }
-        public float farClipPlane { get => _far; set => _far = value; }
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera".</summary>
         public static Camera main
@@ -52,7 +51,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A collider is a box on its transform: a unit box here, BoxCollider gives center and size.</summary>
+    /// <summary>A collider is a box on its transform: a unit box.</summary>
     public class Collider : Component
     {
         bool _enabled = true;
@@ -61,27 +60,17 @@ namespace UnityEngine
         internal virtual Vector3 BoxSize => new Vector3(1f, 1f, 1f);
     }
 
-    public class BoxCollider : Collider
-    {
-        Vector3 _center, _size = new Vector3(1f, 1f, 1f);
-        public Vector3 center { get => _center; set => _center = value; }
-        public Vector3 size { get => _size; set => _size = value; }
-        internal override Vector3 BoxCenter => _center;
-        internal override Vector3 BoxSize => _size;
-    }
+    public class BoxCollider : Collider { }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider == null ? null : collider.transform;
-        public Vector3 point { get; set; }
-        public float distance { get; set; }
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = -1;
 
         /// <summary>Nearest enabled collider of an active object on a masked layer that the ray enters (not one it starts inside).</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -95,7 +84,7 @@ namespace UnityEngine
                 if (HitBox(c, ray.origin, dir, out float d) && d <= maxDistance && d < best)
                 {
                     best = d;
-                    hitInfo = new RaycastHit { collider = c, point = ray.origin + dir * d, distance = d };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;
@@ -143,53 +132,28 @@ namespace UnityEngine
             { 8, "Job" }, { 9, "MGUI" },
         };
 
-        int _mask;
-        public int value { get => _mask; set => _mask = value; }
-
-        public static implicit operator int(LayerMask mask) => mask._mask;
-        public static implicit operator LayerMask(int intVal) => new LayerMask { _mask = intVal };
-
         public static int NameToLayer(string layerName)
         {
             foreach (var kv in names) if (kv.Value == layerName) return kv.Key;
             return -1;
-        }
-
-        public static string LayerToName(int layer) => names.TryGetValue(layer, out string n) ? n : "";
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int m = 0;
-            foreach (string n in layerNames)
-            {
-                int l = NameToLayer(n);
-                if (l >= 0) m |= 1 << l;
-            }
-            return m;
         }
     }
 }
 
 namespace UnityEngine.AI
 {
-    public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
-
     public class NavMeshPath
     {
         internal Vector3[] _corners = new Vector3[0];
         public Vector3[] corners => (Vector3[])_corners.Clone();
-        public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
     }
 
     /// <summary>There is no navigation mesh: every path is the straight line from source to target.</summary>
     public static class NavMesh
     {
-        public const int AllAreas = -1;
-
         public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path)
         {
             path._corners = new[] { sourcePosition, targetPosition };
-            path.status = NavMeshPathStatus.PathComplete;
             return true;
         }
     }

@@ -3,23 +3,16 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Texture : Object
-    {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
-    public class Sprite : Object
-    {
-        public Texture2D texture { get; set; }
-    }
+    public class Sprite : Object { }
 
-    /// <summary>Named colors, textures and texture offsets; color is "_Color", mainTexture "_MainTex".</summary>
+    /// <summary>Named colors, textures and texture offsets; mainTexture is "_MainTex".</summary>
     public class Material : Object
     {
         Dictionary<string, Color> colors = new Dictionary<string, Color>();
@@ -37,7 +30,6 @@ namespace UnityEngine
             offsets = new Dictionary<string, Vector2>(source.offsets);
         }
 
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
 
@@ -56,15 +48,13 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>uv and vertices are copied in and out, as Unity does.</summary>
+    /// <summary>uv is copied in and out, as Unity does.</summary>
     public class Mesh : Object
     {
         Vector2[] _uv = new Vector2[0];
-        Vector3[] _vertices = new Vector3[0];
         public Vector2[] uv { get => (Vector2[])_uv.Clone(); set => _uv = value == null ? new Vector2[0] : (Vector2[])value.Clone(); }
-        public Vector3[] vertices { get => (Vector3[])_vertices.Clone(); set => _vertices = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
-        protected internal override void OnCloned() { _uv = (Vector2[])_uv.Clone(); _vertices = (Vector3[])_vertices.Clone(); }
-        internal Mesh Copy() => new Mesh { name = name + " Instance", _uv = (Vector2[])_uv.Clone(), _vertices = (Vector3[])_vertices.Clone() };
+        protected internal override void OnCloned() { _uv = (Vector2[])_uv.Clone(); }
+        internal Mesh Copy() => new Mesh { name = name + " Instance", _uv = (Vector2[])_uv.Clone() };
     }
 
     /// <summary>mesh: the filter's own copy of the shared mesh, made on first access (an empty mesh if none).</summary>
@@ -140,8 +130,5 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    public class SkinnedMeshRenderer : Renderer
-    {
-        public Mesh sharedMesh { get; set; }
-    }
+    public class SkinnedMeshRenderer : Renderer { }
 }

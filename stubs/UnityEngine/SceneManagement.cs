@@ -7,23 +7,18 @@ namespace UnityEngine
     public class AsyncOperation
     {
         internal string sceneName;
-        public bool isDone { get; internal set; }
-        /// <summary>0 while waiting, 0.9 while held by allowSceneActivation = false, 1 when done.</summary>
-        public float progress => isDone ? 1f : allowSceneActivation ? 0f : 0.9f;
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public struct Scene
     {
         internal Scene(string name) { this.name = name; }
         public string name { get; }
-        public bool IsValid() => name != null;
         public override string ToString() => name;
     }
 
@@ -63,7 +58,6 @@ namespace UnityEngine.SceneManagement
                 activeName = op.sceneName;
                 LoadedScenes.Add(op.sceneName);
                 Time.LevelLoaded();
-                op.isDone = true;
                 sceneLoaded?.Invoke(new Scene(op.sceneName), LoadSceneMode.Single);
             }
         }

@@ -25,7 +25,6 @@ namespace UnityEngine
         public static int height { get; private set; } = 768;
         public static bool fullScreen { get; set; }
         public static Resolution[] resolutions => list.ToArray();
-        public static Resolution currentResolution => new Resolution(width, height);
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
@@ -33,8 +32,6 @@ namespace UnityEngine
             Screen.height = height;
             fullScreen = fullscreen;
         }
-        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) =>
-            SetResolution(width, height, fullscreen);
 
         /// <summary>Host side: the list Screen.resolutions returns (default: 800x600 … 1920x1080).</summary>
         public static void SetHostResolutions(params Resolution[] resolutions) => list = resolutions.ToArray();

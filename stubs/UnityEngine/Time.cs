@@ -5,17 +5,15 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static double time_, unscaledTime_, realtime_, sinceLevel_;
+        static double time_, realtime_, sinceLevel_;
         static float timeScale_ = 1f, fixedDeltaTime_ = 0.02f;
         internal static double fixedAccumulator;
         internal static bool inFixedUpdate;
 
         /// <summary>Host.Step × timeScale (fixedDeltaTime inside FixedUpdate, as in Unity).</summary>
         public static float deltaTime => inFixedUpdate ? fixedDeltaTime_ : Host.Step * timeScale_;
-        public static float unscaledDeltaTime => Host.Step;
         public static float time => (float)time_;
         internal static double timeD => time_;
-        public static float unscaledTime => (float)unscaledTime_;
         public static float realtimeSinceStartup => (float)realtime_;
         public static float timeSinceLevelLoad => (float)sinceLevel_;
         public static int frameCount { get; private set; }
@@ -29,7 +27,6 @@ namespace UnityEngine
             time_ += d;
             sinceLevel_ += d;
             fixedAccumulator += d;
-            unscaledTime_ += step;
             realtime_ += step;
         }
 
@@ -37,7 +34,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time_ = unscaledTime_ = realtime_ = sinceLevel_ = fixedAccumulator = 0;
+            time_ = realtime_ = sinceLevel_ = fixedAccumulator = 0;
             timeScale_ = 1f;
             fixedDeltaTime_ = 0.02f;
             frameCount = 0;

@@ -1,7 +1,7 @@
 // Plain stand-in for the Unity engine (headless): UI graphics and controls that only hold their values.
 namespace UnityEngine
 {
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+    public enum FontStyle { Normal, Italic = 2 }
 }
 
 namespace UnityEngine.UI
@@ -15,26 +15,19 @@ namespace UnityEngine.UI
         public RectTransform rectTransform => transform as RectTransform ?? gameObject.AddComponent<RectTransform>();
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
         Sprite _sprite;
         float _fill = 1f;
         public Sprite sprite { get => _sprite; set => _sprite = value; }
         public float fillAmount { get => _fill; set => _fill = Mathf.Clamp01(value); }
-        public Type type { get; set; }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         string _text = "";
-        int _fontSize = 14;
         public virtual string text { get => _text; set => _text = value ?? ""; }
         public FontStyle fontStyle { get; set; }
-        public int fontSize { get => _fontSize; set => _fontSize = value; }
         public bool resizeTextForBestFit { get; set; }
     }
 
@@ -48,11 +41,8 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        float _value, _min, _max = 1f;
-        public float minValue { get => _min; set { _min = value; _value = Clamp(_value); } }
-        public float maxValue { get => _max; set { _max = value; _value = Clamp(_value); } }
-        public virtual float value { get => _value; set => _value = Clamp(value); }
-        float Clamp(float v) => _min <= _max ? Mathf.Clamp(v, _min, _max) : Mathf.Clamp(v, _max, _min);
+        float _value;
+        public virtual float value { get => _value; set => _value = Mathf.Clamp01(value); }
     }
 
     public class Toggle : Selectable
