@@ -33,6 +33,8 @@ public class GUIElementBank : MonoBehaviour
 
     public void PlayRedFX()
     {
-        animFX.Play("gui_bank_fxRed");
+        // A hidden element has not woken yet, and a good never held has nothing to flash.
+        if (show)
+            animFX.Play("gui_bank_fxRed");
     }
 }

@@ -182,6 +182,8 @@ public class JobKindTests : TestBase
 		Assert.True(Host.RunUntil(() => !factory.repair, 10f));
 		Assert.Equal("fixed", factory.plask.sharedMesh.name);
 		Assert.True(factory.fxSmoke[0].isPlaying && factory.jobBuildingAnimation.listAnimation[0].play);
+		level.Point(factory.transform.position);
+		Assert.Equal("Processing.", level.Cloud.lineProgress.text.text);
 		Assert.Equal(JobStatus.Waiting, factory.Status);
 		Assert.True(LevelScene.RunUntil(cargo[0], JobStatus.Waiting, 1.1f)); // after timerWorkingFactory
 		Assert.False(factory.fxSmoke[0].isPlaying);

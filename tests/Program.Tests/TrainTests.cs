@@ -133,6 +133,9 @@ public class TrainTests : TestBase
 		JobSimaphore sem = Semaphore(l, false);
 		Renderer red = sem.colorRad.GetComponent<Renderer>(), green = sem.colorGreen.GetComponent<Renderer>();
 		l.TakeClickToStart();
+		Localization.LoadLanguage(SystemLanguage.German);
+		l.Point(sem.transform.position); // the train is not there yet
+		Assert.Equal("Ankunft", l.Cloud.lineProgress.text.text);
 		Assert.True(Host.RunUntil(() => Moving() && Speed == 0f, 4f));
 		Assert.True(sem.stopper.activate && red.enabled && !green.enabled && sem.icoAttention.Play);
 
