@@ -90,7 +90,7 @@ public class CControllerSave : MonoBehaviour
     void Saving()
     {
         // After a reset, saving is blocked for the rest of the scene so the zeroed profile is not
-        // overwritten; saves are otherwise throttled to one per 3 s.
+        // overwritten; saves during play are otherwise throttled to one per 3 s.
         if (!reset && timerPauseSaving <= 0)
         {
             timerPauseSaving = 3; // каждые три секунды
@@ -165,8 +165,12 @@ public class CControllerSave : MonoBehaviour
     }
 
     // запуск сохранения из других класов
-    public static void Save()
+    // The save made on leaving the scene (now) skips the 3 s throttle.
+    public static void Save(bool now = false)
     {
+        if (now)
+            _this.timerPauseSaving = 0;
+
         _this.Saving();
     }
 }

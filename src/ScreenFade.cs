@@ -109,7 +109,7 @@ public class ScreenFade : MonoBehaviour
 	{
         if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == Scenes.NameClicker)
         {
-            CControllerSave.Save();
+            CControllerSave.Save(true);
         }
 	}
 

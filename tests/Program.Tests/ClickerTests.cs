@@ -275,6 +275,7 @@ public class ClickerTests : TestBase
 		Assert.NotNull(Object.FindObjectOfType<FxFireworksOnScreen>());
 		c.Click();
 		Assert.True(RunTo(Scenes.NameClickerFinal));
+		Assert.Equal(700, Saved()[0]); // the save on leaving is not throttled
 	}
 
 	[Fact]
@@ -282,6 +283,7 @@ public class ClickerTests : TestBase
 	{
 		Clicker k = Build();
 		Host.Run(1.2f);
+		CControllerSave.Save(); // as a train's arrival does: leaving 1.5 s later must still save
 		ClickerController.Money = 5000;
 		k.fac[2].Click();
 		k.fac[2].Click();
@@ -312,7 +314,7 @@ public class ClickerTests : TestBase
 		ClickerController.Money = 5000;
 		k.fac[0].Click();
 		CControllerSave.Save();
-		// Past the 3 s throttle only the reset keeps the leaving save from overwriting the reset.
+		// The leaving save skips the 3 s throttle: only the reset keeps it from overwriting the reset.
 		Host.Run(3.1f);
 		Key(KeyCode.Escape);
 		Assert.True(TimePause.Pause);
