@@ -71,21 +71,20 @@ public class LevelProgressTests : TestBase
 		Add<TestTest>().gameObject.SetActive(true);
 		Job cargo = level.AddJob<Job>(new Vector3(2, 0, 1), 3, j => (j.balance.cargo, j.balance.barterGoods, j.balance.barterCount) = (true, new[] { Goods.Stone }, new[] { 4 }));
 		Job dear = level.AddJob<Job>(new Vector3(2, 0, -2), 500);
-		GUIElementBank E(Goods g) => level.GUIBank.listElements[(int)g - 1];
-		Assert.False(E(Goods.Wood).gameObject.activeSelf);
+		Assert.False(level.Element(Goods.Wood).gameObject.activeSelf);
 		Host.Frame();
 		Assert.Equal(new[] { 100, 105, 100, 100, 100 }, Goods5);
-		Assert.Equal("105", E(Goods.Wood).number.text);
-		Assert.Equal("gui_bank_fx", E(Goods.Wood).GetComponent<Animator>().CurrentState);
+		Assert.Equal("105", level.Element(Goods.Wood).number.text);
+		Assert.Equal("gui_bank_fx", level.Element(Goods.Wood).GetComponent<Animator>().CurrentState);
 
 		foreach (KeyCode k in new[] { KeyCode.A, KeyCode.S, KeyCode.D, KeyCode.F, KeyCode.G }) Key(k);
 		Assert.Equal(new[] { 101, 106, 101, 101, 101 }, Goods5);
 		level.TakeClickToStart();
 		level.Click(cargo);
-		Assert.Equal("98", E(Goods.Cash).number.text);
+		Assert.Equal("98", level.Element(Goods.Cash).number.text);
 		Assert.True(Host.RunUntil(() => UnityEngine.Object.FindObjectOfType<FXGoodsAdd>() != null, 10f));
 		FXGoodsAdd fx = UnityEngine.Object.FindObjectOfType<FXGoodsAdd>();
-		Assert.Equal(("+4", "105"), (fx.number.text, E(Goods.Stone).number.text));
+		Assert.Equal(("+4", "105"), (fx.number.text, level.Element(Goods.Stone).number.text));
 		Assert.Equal("CanvasLevel", fx.transform.parent.tag);
 		Host.Run(1.4f);
 		Assert.True(fx != null);
@@ -93,8 +92,8 @@ public class LevelProgressTests : TestBase
 		Assert.True(fx == null);
 
 		level.Click(dear);
-		Assert.Equal("gui_bank_fxRed", E(Goods.Cash).GetComponent<Animator>().CurrentState);
-		Assert.Equal("gui_bank_fx", E(Goods.Wood).GetComponent<Animator>().CurrentState);
+		Assert.Equal("gui_bank_fxRed", level.Element(Goods.Cash).GetComponent<Animator>().CurrentState);
+		Assert.Equal("gui_bank_fx", level.Element(Goods.Wood).GetComponent<Animator>().CurrentState);
 	}
 
 	[Fact]

@@ -36,6 +36,9 @@ public class LevelScene
 	/// <summary>The office's workers, in its order (made in the first frame).</summary>
 	public Worker[] Workers => UnityEngine.Object.FindObjectsOfType<Worker>();
 
+	/// <summary>GUIBank's element for a good (indexed by the Goods value minus 1).</summary>
+	public GUIElementBank Element(Goods g) => GUIBank.listElements[(int)g - 1];
+
 	/// <summary>Builds the level: the profile's multiclick mode, the office's levels, the bank's start goods.</summary>
 	public static LevelScene Build(Localization localization, bool multiclick = true, int officeMaxLevel = 1, params (Goods goods, int count)[] startGoods)
 	{

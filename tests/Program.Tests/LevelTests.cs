@@ -27,7 +27,7 @@ public class LevelTests : TestBase
 		WorkerThings axe = w.GetComponentInChildren<WorkerThings>();
 		Assert.Equal(JobStatus.WorkerMove, tree.Status);
 		Assert.Equal(6, Bank.GetValue(Goods.Cash));
-		Assert.Equal("6", level.GUIBank.listElements[(int)Goods.Cash - 1].number.text);
+		Assert.Equal("6", level.Element(Goods.Cash).number.text);
 		Host.Run(0.5f);
 		Assert.False(axe._render.enabled);
 		Assert.NotEmpty(Object.FindObjectsOfType<WorkerTrace>());
@@ -53,7 +53,6 @@ public class LevelTests : TestBase
 		LevelScene level = LevelScene.Build(NewLocalization(), true, 1, (Goods.Cash, 1));
 		JobTree tree = level.AddTree(new Vector3(2, 0, 1), 4);
 		Job quarry = level.AddJob<Job>(new Vector3(2, 0, -2), 0, j => (j.balance.payGoods, j.balance.payCount) = (new[] { Goods.Stone }, new[] { 2 }));
-		GUIElementBank E(Goods g) => level.GUIBank.listElements[(int)g - 1];
 		level.TakeClickToStart();
 		level.Point(tree.transform.position);
 		Assert.Equal(tree.jobPointer.red, tree.jobPointer.meshFilter.sharedMesh);
@@ -61,12 +60,12 @@ public class LevelTests : TestBase
 		Assert.Equal(Localization.GetText("NOT-ENOUGH-RESOURCES!"), level.Cloud.lineInfo.text.text);
 		Assert.Equal(level.Cloud.lineInfo.sNoGoods, level.Cloud.lineInfo.ico.sprite);
 		Assert.Equal("3", level.Cloud.lines[0].numbers[0].text);
-		Assert.Equal("gui_bank_fxRed", E(Goods.Cash).GetComponent<Animator>().CurrentState);
+		Assert.Equal("gui_bank_fxRed", level.Element(Goods.Cash).GetComponent<Animator>().CurrentState);
 
 		level.Click(quarry); // Stone never held: its bank element is still hidden
 		Assert.Contains(Localization.GetText("NOT-ENOUGH"), level.Cloud.lines[0].text.text);
 		Assert.Equal("2", level.Cloud.lines[0].numbers[0].text);
-		Assert.False(E(Goods.Stone).gameObject.activeSelf);
+		Assert.False(level.Element(Goods.Stone).gameObject.activeSelf);
 		Host.Run(1f);
 		Assert.Equal(new[] { JobStatus.Waiting, JobStatus.Waiting }, new[] { tree.Status, quarry.Status });
 		Assert.Equal(1, Bank.GetValue(Goods.Cash));
