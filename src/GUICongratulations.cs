@@ -163,9 +163,8 @@ public class GUICongratulations : MonoBehaviour
             {
                 foreach (MGUINumberCollectionLine num in numbers)
                 {
-                    // Shows 1 at once; the following ScanScores reset the display to the current,
-                    // initially zero, count.
-                    num.SetNumber(1);
+                    // Shows 0 at once; Update counts each line up to its score.
+                    num.SetNumber(0);
                 }
             }
 

@@ -142,7 +142,7 @@ public class HelpElement : MonoBehaviour {
 
  /// <summary>
  /// Each first-time bonus hint is saved to Profile so it shows once, then jumps to its fixed
- /// element index. More than one block can fire in the same frame.
+ /// element index. Only one hint fires a frame; the others wait for their turn.
  /// </summary>
  public void CiklWaitingEventBonus()
  { if(!bonusShowingHelp[0]) //first event bonus
@@ -151,14 +151,14 @@ public class HelpElement : MonoBehaviour {
     helpController.SetIdElement = 1;
     EndHelpElement();
    }
-   if(!bonusShowingHelp[1] && 
+   else if(!bonusShowingHelp[1] && 
      BonusPanels.GetCoutComplitet() == 49)
    { bonusShowingHelp[1] = true;
     Profile.SetBool(Profile.Keys.HelpBonusFirstShow2, true);
     helpController.SetIdElement = 12;
     EndHelpElement();
    }
-    if(!bonusShowingHelp[2] && 
+    else if(!bonusShowingHelp[2] && 
      BonusPanels.GetCoutComplitet() >0 && 
      BonusPanels.GetCoutComplitet() != 99 && 
      BonusPanels.GetCoutUp() == 0 &&
@@ -168,21 +168,21 @@ public class HelpElement : MonoBehaviour {
     helpController.SetIdElement = 17;
     EndHelpElement();
    }
-    if(!bonusShowingHelp[3] && 
+    else if(!bonusShowingHelp[3] && 
      BonusPanels.GetCoutComplitet() == 75)
    { bonusShowingHelp[3] = true;
     Profile.SetBool(Profile.Keys.HelpBonusFirstShow4, true);
     helpController.SetIdElement = 21;
     EndHelpElement();
    }
-   if(!bonusShowingHelp[4] && 
+   else if(!bonusShowingHelp[4] && 
      BonusPanels.GetCoutComplitet() == 99)
    { bonusShowingHelp[4] = true;
     Profile.SetBool(Profile.Keys.HelpBonusFirstShow5, true);
     helpController.SetIdElement = 26;
     EndHelpElement();
    }
-   if(!bonusShowingHelp[5] && helpShowButUp)
+   else if(!bonusShowingHelp[5] && helpShowButUp)
    { bonusShowingHelp[5] = true;
     Profile.SetBool(Profile.Keys.HelpBonusFirstShow6, true);
     helpController.SetIdElement = 31;
@@ -277,14 +277,15 @@ public class HelpElement : MonoBehaviour {
    }
   }
 
-  // Finishes at once when the level runs without a timer. Later steps still run on this element
-  // after the next one has already activated, so playFx is cleared to stop a second sound.
+  // Finishes at once when the level runs without a timer, and returns so that the later steps do
+  // not act on the next element, which has already activated.
   if(skipIsNoTimer)
   { if(GUILevelTimer.IsGameModeNoTime ||
     !BalanceLevel._this.isTimer)
    { EndHelpElement();
 
      playFx = false;    
+     return;
    }
   }
   if(showBlockZoneClick!=null)

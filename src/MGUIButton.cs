@@ -225,7 +225,7 @@ public class MGUIButton : MonoBehaviour
 	/// </summary>
 	private void ResetBlockEffect() {
 		// Re-enables the renderer in case the Hide effect was in use.
-		if (_meshFilter != null) GetComponent<Renderer>().enabled	=	true;
+		if (blockEffect == BlockEffect.Hide) GetComponent<Renderer>().enabled	=	true;
 		if (blockEffect == BlockEffect.NewMesh)	_meshFilter.mesh 	= 	mesh;
 	}
 	

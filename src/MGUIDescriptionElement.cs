@@ -68,12 +68,13 @@ public class MGUIDescriptionElement : MonoBehaviour
 		// Only time spent in Activate counts toward pauseToShow, so it shows after pauseToShow
 		// seconds of continuous hover.
 		if (timerToShow >= pauseToShow) {
-			if (timerToHide <= 0) 		_meshRenderer.enabled	=	true;
+			_meshRenderer.enabled	=	true;
 		
 			timerToHide					=	2;	
 		}
 		else {
 			timerToShow	+=	Time.deltaTime;
+			timerToHide	=	2;
 		}
 	}
 	

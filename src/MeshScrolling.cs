@@ -69,8 +69,9 @@ public class MeshScrolling : MonoBehaviour
     private void Start()
     {
         // Every key array must have at least one entry, because key 0 is read here.
-        SetFrame(startKeysFrameX[currentKey], startKeysFrameY[currentKey]);
-        currentFrameX = startKeysFrameX[currentKey];
+        // rndFrameX keeps the random column chosen in Awake.
+        if (!rndFrameX) currentFrameX = startKeysFrameX[currentKey];
+        SetFrame(currentFrameX, startKeysFrameY[currentKey]);
         currentFrameY = startKeysFrameY[currentKey];
     }
 
@@ -194,7 +195,7 @@ public class MeshScrolling : MonoBehaviour
                 if (value < startKeysFrameX.Length)
                 {
                     currentKey = value;
-                    SetFrame(startKeysFrameX[currentKey], startKeysFrameY[currentKey]);
+                    SetFrame(currentFrameX, startKeysFrameY[currentKey]);
                     currentFrameY = startKeysFrameY[currentKey];
                 }
                 else

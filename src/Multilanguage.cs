@@ -18,7 +18,7 @@ public class Multilanguage : MonoBehaviour
 
     private void Start()
     {
-        UpdateText(Profile.GetInt(Profile.Keys.MultilanguageTicLang));
+        Set(Profile.GetInt(Profile.Keys.MultilanguageTicLang));
     }
 
     private void OnDestroy()

@@ -65,8 +65,8 @@ public class SLBookButton : MGUIButton {
 	public override void CursorOutButton() {
 		if (!HistoryDialogController._this.isPlaying) {
 			base.CursorOutButton();
-			back = false;
 		}
+		back = false;
 	}
 
 	public bool ShowMetka {

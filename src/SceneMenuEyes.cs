@@ -18,7 +18,7 @@ public class SceneMenuEyes : MonoBehaviour
         // The time is chosen from the state before the toggle below.
         if ((openedTime -= Time.deltaTime) <= 0)
         {
-            if (!_render.enabled)
+            if (_render.enabled)
                 openedTime = 0.1f;
             else
                 Opened();

@@ -38,7 +38,7 @@ public class UIPanelOptions : UIPanel
     {
         if (Input.GetKeyDown(KeyCode.Escape) == true)
         {
-            Hide();
+            ClickOnCANSEL();
         }
     }
 

@@ -91,9 +91,8 @@ public class Worker : MoveUnit
                 timerTrace = 0;
                 Transform newTrace = Instantiate(prefTrace).transform;
                 newTrace.position = _transform.position;
-                // Copies only the y part of the worker's rotation into a quaternion, not a full
-                // yaw.
-                newTrace.rotation = new Quaternion(newTrace.rotation.x, _transform.rotation.y, newTrace.rotation.z, newTrace.rotation.w);
+                // Takes the worker's heading (yaw) and keeps the footprint's own tilt.
+                newTrace.eulerAngles = new Vector3(newTrace.eulerAngles.x, _transform.eulerAngles.y, newTrace.eulerAngles.z);
                 newTrace.Translate(0, 0, traceP ? 0.07f : -0.07f);
 
                 traceP = !traceP;

@@ -210,6 +210,22 @@ public class BonusTests : TestBase
 		Assert.Equal(0, Scenes.bonusNextLevel);
 	}
 
+	[Fact]
+	public void TheFirstBonusHintStopsAtItsStepWhenTheLastHintIsDueTheSameFrame()
+	{
+		Levels(3, 2); // level 2 is finished: the last hint is due as well
+		Scene();
+		HelpElement wait = Add<HelpElement>(), hint = Add<HelpElement>();
+		(wait.waitingEventBonus, hint.blockClickOnJob) = (true, true);
+		HelpElements steps = Add<HelpElements>();
+		steps.elements = new[] { wait, hint };
+		HelpController help = Add<HelpController>();
+		foreach (Component c in new Component[] { wait, hint, steps, help }) c.gameObject.SetActive(true);
+		Host.Run(0.1f);
+		Assert.True(help != null && hint.activate && HelpController.IsBlockClickOnJob());
+		Assert.False(Profile.GetBool(Profile.Keys.HelpBonusFirstShow6));
+	}
+
 	BonusBuild[] Town(float spacing)
 	{
 		Scene();

@@ -126,6 +126,21 @@ public class HelpPauseTests : TestBase
 	}
 
 	[Fact]
+	public void AStepSkippedInALevelWithoutTimerHandsOnToTheNextStepOnly()
+	{
+		Level();
+		level.Balance.isTimer = false;
+		GameObject zone = new GameObject("zone");
+		HelpElement skipped = Element(e => (e.skipIsNoTimer, e.endInActivate, e.showBlockZoneClick) = (true, true, new[] { zone }));
+		HelpElement next = Element(e => (e.pause, e.hideScipButton, e.hideBlockZoneClick) = (5f, true, new[] { zone }));
+		HelpElement last = Element(e => e.pause = 5f);
+		Help(skipped, next, last);
+		Host.Frame();
+		Assert.True(next.activate);
+		Assert.False(last.activate || skip.gameObject.activeSelf || zone.activeSelf);
+	}
+
+	[Fact]
 	public void EscapeOrTheMenuButtonPausesAndEscapeOrContinueResumes()
 	{
 		Level();

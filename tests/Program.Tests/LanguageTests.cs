@@ -37,25 +37,36 @@ public class LanguageTests : TestBase
 		for (int i = 0; i < 10; i++) ui.texts[i] = NewText("text" + i, ui.transform);
 		ui.buttons = Inactive("buttons", ui.transform).AddComponent<RectTransform>();
 		ui.butSelLang = ui.icoFree = ui.butOurGames = ui.butBuyNow = ui.butAvInMac = Inactive("button", ui.transform);
+		Banks(loader.gameObject).loadText = true;
 		loader.gameObject.SetActive(true);
 		return ui;
 	}
 
-	// The flag screen: a GUI camera that picks MGUI buttons, three flags, a bank per flag on a shared material.
+	// The scene's language switcher: a bank per language (the first three) on a shared material.
+	static Multilanguage Banks(GameObject on)
+	{
+		Multilanguage ml = on.AddComponent<Multilanguage>();
+		ml.banks = new MultilanguageBank[3];
+		Material mat = new Material();
+		for (int i = 0; i < 3; i++)
+		{
+			ml.banks[i] = on.AddComponent<MultilanguageBank>();
+			ml.banks[i].materials = new[] { mat };
+			ml.banks[i].textures = new Texture[] { new Texture2D(1, 1) };
+		}
+		return ml;
+	}
+
+	// The flag screen: a GUI camera that picks MGUI buttons, three flags and the banks.
 	static SceneSelectFlag FlagScreen()
 	{
 		NewFade(timePause: true);
 		GuiCamera();
 		SceneSelectFlag screen = Add<SceneSelectFlag>();
-		Multilanguage ml = screen.gameObject.AddComponent<Multilanguage>();
-		ml.banks = new MultilanguageBank[3];
+		Banks(screen.gameObject);
 		screen.flags = new MGUIButton[3];
-		Material mat = new Material();
 		for (int i = 0; i < 3; i++)
 		{
-			ml.banks[i] = screen.gameObject.AddComponent<MultilanguageBank>();
-			ml.banks[i].materials = new[] { mat };
-			ml.banks[i].textures = new Texture[] { new Texture2D(1, 1) };
 			GameObject flag = new GameObject("flag" + i) { layer = 9 };
 			flag.transform.SetParent(screen.transform, false);
 			flag.transform.position = new Vector3(i * 2 - 2, 0, 10);
@@ -86,6 +97,8 @@ public class LanguageTests : TestBase
 		Assert.Equal(1, Profile.GetInt(Profile.Keys.MultilanguageTicLang));
 		Assert.Equal("Jouer", menu.texts[0].text);
 		Assert.Equal("Bienvenue, Joueur !", menu.texts[6].text);
+		MultilanguageBank bank = menu.GetComponent<Multilanguage>().banks[1];
+		Assert.Same(bank.textures[0], bank.materials[0].mainTexture);
 	}
 
 	[Fact]

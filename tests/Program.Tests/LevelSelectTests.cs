@@ -289,6 +289,12 @@ public class LevelSelectTests : TestBase
 		Assert.Same(b.effectOnButton, b.GetComponent<MeshFilter>().sharedMesh);
 		Assert.True(b.transform.localScale.x > 1.8f);
 		Assert.False(shown.enabled);
+		Vector3 on = Input.mousePosition;
+		Input.SetMousePosition(Vector3.zero); // a hover that ends early does not count toward the next
+		Host.Run(0.1f);
+		Input.SetMousePosition(on);
+		Host.Run(0.3f);
+		Assert.False(shown.enabled);
 		Host.Run(0.3f);
 		Assert.True(shown.enabled);
 		Input.SetMousePosition(Vector3.zero);

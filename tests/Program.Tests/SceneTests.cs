@@ -286,9 +286,7 @@ public class SceneTests : TestBase
 		SceneMenuCloudCreator creator = Add<SceneMenuCloudCreator>();
 		creator.prefCloud = cloud;
 		SceneMenuEyes eyes = Add<SceneMenuEyes>();
-		// The render is the eyelids, hidden while the eyes are open.
 		eyes._render = eyes.gameObject.AddComponent<MeshRenderer>();
-		eyes._render.enabled = false;
 		SceneMenuTrain train = Add<SceneMenuTrain>();
 		Awake(creator);
 		Awake(eyes);
@@ -304,8 +302,8 @@ public class SceneTests : TestBase
 		Assert.True(clouds[0].transform.localScale.x < 5f);
 
 		Host.Step = 0.05f;
-		Assert.True(Host.RunUntil(() => eyes._render.enabled, 4.1f));
-		Assert.True(Host.RunUntil(() => !eyes._render.enabled, 0.2f));
+		Assert.True(Host.RunUntil(() => !eyes._render.enabled, 4.1f));
+		Assert.True(Host.RunUntil(() => eyes._render.enabled, 0.2f));
 		Assert.True(Host.RunUntil(() => train.transform.localPosition.x < 0f, 16f));
 		Assert.True(Host.RunUntil(() => train.transform.localPosition.x == 0f, 8f));
 	}
