@@ -69,13 +69,12 @@ public class MGUIDescriptionElement : MonoBehaviour
 		// seconds of continuous hover.
 		if (timerToShow >= pauseToShow) {
 			_meshRenderer.enabled	=	true;
-		
-			timerToHide					=	2;	
 		}
 		else {
 			timerToShow	+=	Time.deltaTime;
-			timerToHide	=	2;
 		}
+		
+		timerToHide	=	2;
 	}
 	
 }
