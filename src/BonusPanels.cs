@@ -116,8 +116,7 @@ public class BonusPanels : MonoBehaviour
     private void UpdateLine()
     {
         // The fill fraction of the 99 total, for example 33 spent stages gives about 0.33.
-        float yy = (float)countComplitet / 99f;
-        imgLine.fillAmount = yy;
+        imgLine.fillAmount = (float)countComplitet / COUNT_UP;
         if (countComplitet == COUNT_UP) panDown.SetActive(false);
     }
     public static int GetCoutUp()

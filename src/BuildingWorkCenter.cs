@@ -349,7 +349,7 @@ public class BuildingWorkCenter : Job {
 	}
 
 	private void AddWorker() {
-		GameObject obj = (GameObject)Instantiate(prefWorker);
+		GameObject obj = Instantiate(prefWorker);
 		obj.transform.position = GetMovePoint;
 		Worker worker = obj.GetComponent<Worker>();
 		workers.Add(worker);

@@ -82,7 +82,7 @@ public class CBuild : MonoBehaviour
     }
     public void ClickFX()
     {
-        GameObject go = (GameObject)Instantiate(fxUpdate);
+        GameObject go = Instantiate(fxUpdate);
         go.transform.position = transform.position;
     }
     public bool ShowPointer

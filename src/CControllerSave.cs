@@ -160,8 +160,8 @@ public class CControllerSave : MonoBehaviour
         Profile.SetLineLong(Profile.Keys.ClickerControl, new long[4], 4, true);
         // Slots 0 and 1 of the control line are money and goods, so a reset starts with 100 of
         // each.
-        Profile.SetLineLong(Profile.Keys.ClickerControl , 0, 100, 4, true); // для демки новой сразу 100 монет и 100 товаров
-        Profile.SetLineLong(Profile.Keys.ClickerControl, 1, 100, 4, true);
+        Profile.SetLineLong(Profile.Keys.ClickerControl , 0, ClickerController.MONEY, 4, true); // для демки новой сразу 100 монет и 100 товаров
+        Profile.SetLineLong(Profile.Keys.ClickerControl, 1, ClickerController.GOODS, 4, true);
     }
 
     // запуск сохранения из других класов

@@ -63,8 +63,8 @@ public class CInfoPanel : MonoBehaviour
         ico[1].sprite = icoGoods;
         text[2].text = string.Empty + ClickerController.GetStringNum(el.ButBuild.build.Goods);
 
-        // 15 matches CButton.MAX_LEVEL; the upgrade line previews the doubled output.
-        if (el.ButBuild.build.Level < 15)
+        // The upgrade line previews the doubled output.
+        if (el.ButBuild.build.Level < CButton.MAX_LEVEL)
         {
             text[3].text = Localization.GetText("UPGRADE-FACTORY");
             ico[3].sprite = icoGoods;

@@ -102,7 +102,7 @@ public class ClickerController : MonoBehaviour
                 Goods -= x;
                 Money += x;
 
-                AddClickText((long)x);
+                AddClickText(x);
             }
         }
     }
@@ -115,7 +115,7 @@ public class ClickerController : MonoBehaviour
             Goods -= count;
             Money += count;
 
-            AddClickText((long)count, true);
+            AddClickText(count, true);
         }
     }
 

@@ -72,7 +72,7 @@ public static class Display
 		
 			for (int n = 0;n < resolutions.Length;n++) {
 				Resolution	res	=	resolutions[n];
-				float	asp	=	(float)res.width / (float)res.height;
+				float	asp	=	(float)res.width / res.height;
 			
 				if (asp >= ASPECT_MIN && asp <= ASPECT_MAX) {
 					list.Add(res);
@@ -147,7 +147,7 @@ public static class Display
 	
 	public	static	float	Aspect {
 		get {
-			return (float)Screen.width / (float)Screen.height;
+			return (float)Screen.width / Screen.height;
 		}
 	}
 	

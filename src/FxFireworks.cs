@@ -3,10 +3,10 @@ using UnityEngine;
 public class FxFireworks : MonoBehaviour
 {
     /// <summary>
-    /// Plays COUNT_FRAMEWORKS bursts TIMER_TO_NEXT apart, then destroys itself.
+    /// Plays COUNT_FIREWORKS bursts TIMER_TO_NEXT apart, then destroys itself.
     /// </summary>
     private const float TIMER_TO_NEXT = 0.3f;
-    private const int COUNT_FRAMEWORKS = 3;
+    private const int COUNT_FIREWORKS = 3;
     public GameObject prefFireworks;
 
     public AudioClip clipStart;
@@ -31,7 +31,7 @@ public class FxFireworks : MonoBehaviour
             Add(GetRnd());
 
             timer = TIMER_TO_NEXT;
-            if ((count += 1) >= COUNT_FRAMEWORKS)
+            if ((count += 1) >= COUNT_FIREWORKS)
                 Destroy(gameObject);
         }
 	}

@@ -82,7 +82,7 @@ public class HelpElement : MonoBehaviour {
   int count = 0;
   for(int i=0; i<res.Length; i++)
    if(res[i])count++;
-  if(count==50)
+  if(count==Profile.MAX_LEVEL)
    allLevelsComlited = true;
   bonusShowingHelp[0] = Profile.GetBool(Profile.Keys.HelpBonusFirstShow1);
   bonusShowingHelp[1] = Profile.GetBool(Profile.Keys.HelpBonusFirstShow2);

@@ -77,9 +77,7 @@ public class Job : MonoBehaviour {
 				}
 				if (balance.hitLoopCountToEndJob > 0) {
 					// The progress bar shows hits done over hits needed, e.g. 3 of 6 gives 0.5.
-					float ticHit = (float)countHit;
-					float countHits = (float)balance.hitLoopCountToEndJob;
-					worker.TimerWork.SetSize(ticHit / countHits);
+					worker.TimerWork.SetSize((float)countHit / balance.hitLoopCountToEndJob);
 				}
 			}
 		}

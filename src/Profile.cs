@@ -141,8 +141,8 @@ public static class Profile
 			{
 				// Both calls use length 4; the first creates "s0s0s0s0s" and sets slot 0 to 100,
 				// the second then sets slot 1 to 100.
-				SetLineInt(k, 0, 100, 4, true);
-				SetLineInt(k, 1, 100, 4, true);
+				SetLineInt(k, 0, ClickerController.MONEY, 4, true);
+				SetLineInt(k, 1, ClickerController.GOODS, 4, true);
 			}
 			if(k == Keys.BonusBuilds) SetLineInt(k, 0, 0, 14, true);
 		}

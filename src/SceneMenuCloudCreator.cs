@@ -29,7 +29,7 @@ public class SceneMenuCloudCreator : MonoBehaviour
 
     void Create()
     {
-        Transform tr = ((GameObject)Instantiate(prefCloud)).transform;
+        Transform tr = Instantiate(prefCloud).transform;
         // Each cloud is offset by up to 3 units either side of the prefab position.
         tr.position += new Vector3(Random.Range(-3f, 3f), 0, 0);
     }

@@ -34,7 +34,7 @@ public class Scenes
 			ScreenFade.SwitchScene(NameDemoSpecialScreen);
 		} else {
 			// делаем финал или переключаемся
-			if(level == 50) {
+			if(level == Profile.MAX_LEVEL) {
 				// Level 50 is the last; finishing it leads to the final scene.
 				ScreenFade.SwitchScene(NameFinal);	
 			} else {
@@ -91,12 +91,12 @@ public class Scenes
 
 		// Progress lists are 0-based with length 50, so level N is stored at index N-1; index N
 		// unlocks the next level.
-		Profile.SetLineBool (Profile.Keys.LevelEnd, level - 1, true, 50);
+		Profile.SetLineBool (Profile.Keys.LevelEnd, level - 1, true, Profile.MAX_LEVEL);
 
 
 		// если этот уровень не разблочен то разблочиваем (но не последний)
-		if (level != 50 && Profile.GetLineBool (Profile.Keys.LevelOpen) [level] == false) {
-			Profile.SetLineBool (Profile.Keys.LevelOpen, level, true, 50);
+		if (level != Profile.MAX_LEVEL && Profile.GetLineBool (Profile.Keys.LevelOpen) [level] == false) {
+			Profile.SetLineBool (Profile.Keys.LevelOpen, level, true, Profile.MAX_LEVEL);
 		}
 
 		// заносим индификатор об уровне в пройден уровень (не проверяем на чит)
@@ -105,17 +105,17 @@ public class Scenes
 			// In timed mode, and always on level 1, the fast flag is set only when the timer is
 			// not in the red zone; in no-time mode, finishing alone sets it.
 			if (!Profile.GetLineBool (Profile.Keys.LevelFastEnd) [level - 1] && !GUILevelTimer.GetRedZone ())
-				Profile.SetLineBool (Profile.Keys.LevelFastEnd, level - 1, true, 50);
+				Profile.SetLineBool (Profile.Keys.LevelFastEnd, level - 1, true, Profile.MAX_LEVEL);
 		} else {
 			if (!Profile.GetLineBool (Profile.Keys.LevelFastEnd) [level - 1])
-				Profile.SetLineBool (Profile.Keys.LevelFastEnd, level - 1, true, 50);
+				Profile.SetLineBool (Profile.Keys.LevelFastEnd, level - 1, true, Profile.MAX_LEVEL);
 		}
 
 		// устанавливаем рекордный счет только при победе
 		// сносим в базу данных счет этого уровня если это рекорд
 		//  поместили записть в базу рекордных очков
 		if(Scores.IsLevelRecord ()) {
-			Profile.SetLineInt(Profile.Keys.LevelScores, level - 1, Scores.GetScoresOnThisLevel(), 50);
+			Profile.SetLineInt(Profile.Keys.LevelScores, level - 1, Scores.GetScoresOnThisLevel(), Profile.MAX_LEVEL);
 
 			// поместили запись о глобальном счете
 			Profile.SetInt (Profile.Keys.PlayerScores, Scores.GetGlobalScores());
@@ -133,7 +133,7 @@ public class Scenes
 				endc++;
 		}
 
-		if(endc >= 50)
+		if(endc >= Profile.MAX_LEVEL)
 			return true;
 		else 
 			return false;

@@ -48,7 +48,7 @@ public class UIPanelLoader : MonoBehaviour
         // history is kept.
         _this.oldPanel = _this.ticPanel;
         GameObject pan = _this.panels[GetIDPaneel(panel)];
-        GameObject go = (GameObject)Instantiate(pan);
+        GameObject go = Instantiate(pan);
         go.transform.SetParent(_this.transform, false);
 
         UIPanel p = go.GetComponent<UIPanel>();

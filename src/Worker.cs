@@ -302,7 +302,7 @@ public class Worker : MoveUnit
         {
             if (timerWork == null)
             {
-                GameObject go = (GameObject)Instantiate(prefTimerWork);
+                GameObject go = Instantiate(prefTimerWork);
                 timerWork = go.GetComponent<GUITimerWork>();
                 timerWork.Show = false;
             }
@@ -320,7 +320,7 @@ public class Worker : MoveUnit
         {
             if (icoRender == null)
             {
-                workerIcoTransform = ((GameObject)Instantiate(prefIcoRender)).transform;
+                workerIcoTransform = Instantiate(prefIcoRender).transform;
                 icoRender = workerIcoTransform.GetComponentInChildren<Renderer>();
             }
             Vector3 wPos = transform.position;
