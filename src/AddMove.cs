@@ -122,11 +122,11 @@ public class AddMove : MonoBehaviour
 	//==============================================================
 	private Boolean Show {
 		set {
-			Renderer[] rs = (Renderer[])GetComponentsInChildren<Renderer>();
+			Renderer[] rs = GetComponentsInChildren<Renderer>();
 			foreach (Renderer r in rs) {
 				r.enabled = value;
 			}
-			Collider[] cs = (Collider[])GetComponentsInChildren<Collider>();
+			Collider[] cs = GetComponentsInChildren<Collider>();
 			foreach (Collider c in cs) {
 				c.enabled = value;
 			}

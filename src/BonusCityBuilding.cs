@@ -15,8 +15,7 @@ public class BonusCityBuilding : MonoBehaviour
 	{
 		if(level > 36) level = 36;
 		for(int i = 0; i < level; i++) {
-			Int32 r = Random.Range(0, listHouses.Length);
-			Add(r);
+			Add(Random.Range(0, listHouses.Length));
 		}
 	}
 	

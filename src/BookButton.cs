@@ -18,7 +18,7 @@ public class BookButton : MGUIButton
 
     Vector3 moveStep = new Vector3(.02f, 0, .01f);
 
-    bool back;
+    bool hovered;
 
     protected override void Start()
     {
@@ -54,7 +54,7 @@ public class BookButton : MGUIButton
     {
         base.Update();
 
-        if (back)
+        if (hovered)
         {
             bookTransform.localPosition = Vector3.Lerp(bookTransform.localPosition, startPosition + moveStep, 3 * Time.deltaTime);
         }
@@ -78,14 +78,14 @@ public class BookButton : MGUIButton
     {
         base.CursorOnButton();
 
-        back = true;
+        hovered = true;
     }
 
     public override void CursorOutButton()
     {
         base.CursorOutButton();
 
-        back = false;
+        hovered = false;
     }
 
     public bool ShowMetka

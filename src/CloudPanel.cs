@@ -102,7 +102,7 @@ public class CloudPanel : MonoBehaviour
                 int[] cost;
                 Bank.GetNoGoodsList(job.balance.payGoods, job.balance.payCount, out goods, out cost);
                 lines[pos].gameObject.SetActive(true);
-                lines[pos++].SetLine("<color=#FF9966>" + Localization.GetText("NOT-ENOUGH") + "</color>", goods, cost);
+                lines[pos++].SetLine("<color=" + RED_COLOR + ">" + Localization.GetText("NOT-ENOUGH") + "</color>", goods, cost);
             }
 
             SetPosition(job);
@@ -127,7 +127,7 @@ public class CloudPanel : MonoBehaviour
             Bank.GetNoGoodsList(job.balance.payGoods, job.balance.payCount, out goods, out cost);
             GUIBank.PlayFXNotGoods(goods);
             lines[pos].gameObject.SetActive(true);
-            lines[pos++].SetLine("<color=#FF9966>" + Localization.GetText("NOT-ENOUGH") + "</color>", goods, cost);
+            lines[pos++].SetLine("<color=" + RED_COLOR + ">" + Localization.GetText("NOT-ENOUGH") + "</color>", goods, cost);
         }
 
         SetPosition(job);

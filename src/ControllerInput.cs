@@ -88,8 +88,8 @@ public class ControllerInput : MonoBehaviour {//Может быть только
     {
         Clear();
         useGUILayout = false;
-        GameObject gameObject = GameObject.FindGameObjectWithTag("CameraGUI");
-        if (gameObject != null)
+        GameObject cameraGUI = GameObject.FindGameObjectWithTag("CameraGUI");
+        if (cameraGUI != null)
         {
             // The camera is taken from this object, not from the tagged one. The tag only decides
             // whether picking is enabled.

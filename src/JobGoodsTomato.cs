@@ -7,7 +7,7 @@ public class JobGoodsTomato : JobGoods
 {
     public MeshRenderer[] custs;
 
-    bool ready;
+    bool waitingToRegrow;
 
     bool goAim;
 
@@ -31,7 +31,7 @@ public class JobGoodsTomato : JobGoods
     {
         base.Update();
 
-        if (ready)
+        if (waitingToRegrow)
         {
             tim += Time.deltaTime;
 
@@ -41,7 +41,7 @@ public class JobGoodsTomato : JobGoods
 
                 tim = 0;
 
-                ready = false;
+                waitingToRegrow = false;
             }
         }
 
@@ -82,7 +82,7 @@ public class JobGoodsTomato : JobGoods
                 custs[0].enabled = true;
                 custs[custs.Length - 1].enabled = false;
 
-                ready = true;
+                waitingToRegrow = true;
             }
             else
             {

@@ -22,7 +22,7 @@ public class Loading :MonoBehaviour
         get {
             if (levelName == string.Empty)
             {
-                levelName = "Menu";
+                levelName = Scenes.NameMenu;
             }
             return levelName;
         }

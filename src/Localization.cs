@@ -84,8 +84,7 @@ public class Localization : MonoBehaviour {
                     key = GetKey(line);
                 else
                 {
-                    string l2 = GetLang(line);
-                    if (l2 == lngTag)
+                    if (GetLang(line) == lngTag)
                         localizationBase.Add(key, GetTextInLine(line));
                 }
             }
@@ -197,10 +196,8 @@ public class Localization : MonoBehaviour {
     {
         // Every bracket in the line is dropped, not only the outer pair: "[a]b]" gives "ab".
         string k = string.Empty;
-        char c;
-        foreach (char ch in line)
+        foreach (char c in line)
         {
-            c = ch;
             if (c.ToString() != "[" && c.ToString() != "]")
                 k += c.ToString();
         }

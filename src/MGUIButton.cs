@@ -15,7 +15,7 @@ public class MGUIButton : MonoBehaviour
 	/// <summary>
 	/// Last button the cursor entered; a button that is no longer this one drops its hover state.
 	/// </summary>
-	private	static	MGUIButton	oldPushButton;
+	private	static	MGUIButton	hoveredButton;
 	
 	private	bool				onButton;
 	
@@ -133,7 +133,7 @@ public class MGUIButton : MonoBehaviour
 				description.Activate();
 			}
 			// Hover ends when another button takes the cursor or the GUI no longer gets the pick.
-			if (oldPushButton != this || !ControllerInput.PickInMGUI) {
+			if (hoveredButton != this || !ControllerInput.PickInMGUI) {
 				CursorOutButton();
 				onButton	=	false;
 			}
@@ -262,7 +262,7 @@ public class MGUIButton : MonoBehaviour
 		if (!blockButton && !onButton) {
 			if (eventCursorOnButton != null) eventCursorOnButton(this);
 			
-			oldPushButton				=	this;
+			hoveredButton				=	this;
 			onButton					=	true;
 			
 			if (effectOnButton != null)	_meshFilter.mesh	=	effectOnButton;

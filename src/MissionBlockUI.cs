@@ -197,16 +197,16 @@ public class MissionBlockUI : MonoBehaviour {
  {  
   // In-progress text gets the "left" count between two localized pieces; finished text is dimmed
   // to half alpha.
-  string numb = Localization.GetText(balance.textID);
+  string label = Localization.GetText(balance.textID);
   if(!end)
   { if(balance.showLeft || balance.showStadiaOrderInJob || balance.goodsSend!=0)
-    numb = numb + " " + Localization.GetText("(LEFT)1") +  i + Localization.GetText("(LEFT)2");
+    label = label + " " + Localization.GetText("(LEFT)1") +  i + Localization.GetText("(LEFT)2");
   }
   
    if(end)
    { text.color = new Color(1,1,1,0.5f);
    }  
-  text.text = numb;
+  text.text = label;
  }
 
  void SetNumber(int i)

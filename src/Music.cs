@@ -69,10 +69,9 @@ public class Music : MonoBehaviour
                         smoothPlay = !smoothPlay;
                         if (replaceRndTime)
                         {
-                            float l = clipFoReplace.length;
                             // The random start position is applied after Play, because Play resets
                             // time to 0.
-                            audioSource.time = Random.Range(0f, l);
+                            audioSource.time = Random.Range(0f, clipFoReplace.length);
                             replaceRndTime = false;
                         }
 
@@ -96,8 +95,7 @@ public class Music : MonoBehaviour
         smoothPlay = true;
         if (rndTimeStart)
         {
-            float l = clip.length;
-            audioSource.time = Random.Range(0f, l);
+            audioSource.time = Random.Range(0f, clip.length);
         }
     }
 

@@ -37,8 +37,7 @@ public class MusicAmbience : MonoBehaviour
     {
         playing = true;
         GetComponent<AudioSource>().clip = clip;
-        float l = clip.length;
-        GetComponent<AudioSource>().time = Random.Range(0f, l);
+        GetComponent<AudioSource>().time = Random.Range(0f, clip.length);
         GetComponent<AudioSource>().Play();
     }
 

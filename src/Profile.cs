@@ -98,14 +98,9 @@ public static class Profile
 			//ActiveProfile = 7
 			if(k == Keys.ActiveProfile)
 			{
-                // The literal is immediately replaced by the localized text, so the first
-                // profile's name comes from Localization.
-                string nome = "Player";
-                nome = Localization.GetText("WELCOME2");
-                           
 				// Creating player 0 sets ActiveProfile to 0 first, which stores the key and stops
 				// this branch from running again.
-				CreatePlayer(nome, 0);
+				CreatePlayer(Localization.GetText("WELCOME2"), 0);
 			}
 			if(k == Keys.GameModeFirstOpenPanel) SetBool(k, false, true);
 			if(k == Keys.GameModeMulticlick) SetBool(k, true, true);

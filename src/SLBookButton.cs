@@ -10,14 +10,14 @@ public class SLBookButton : MGUIButton {
 
 	private Vector3 startPosition;
 	private Vector3 moveStep = new Vector3(0, 0, 0.01f);
-	private Vector3 startPositionScale;
-	private Vector3 moveStepScale = new Vector3(0.1f, 0.1f, 0.1f);
-	private bool back;
+	private Vector3 startScale;
+	private Vector3 scaleStep = new Vector3(0.1f, 0.1f, 0.1f);
+	private bool hovered;
 	
 	protected override void Start() {
 		base.Start();
 		startPosition = bookTransform.localPosition;
-		startPositionScale = bookTransform.localScale;
+		startScale = bookTransform.localScale;
 		// Open and fast-finished gives the expert material; an open level not yet finished
 		// overrides either with the not-finished one.
 		if (Profile.GetLineBool(Profile.Keys.LevelOpen)[ButtonID]) {
@@ -38,18 +38,18 @@ public class SLBookButton : MGUIButton {
 	
 	protected override void Update() {	
 		base.Update();
-		if (back) {
+		if (hovered) {
 			bookTransform.localPosition = Vector3.Lerp(bookTransform.localPosition, startPosition + moveStep, 3 * Time.deltaTime);
-			bookTransform.localScale = Vector3.Lerp(bookTransform.localScale, startPositionScale + moveStepScale, 3 * Time.deltaTime);
+			bookTransform.localScale = Vector3.Lerp(bookTransform.localScale, startScale + scaleStep, 3 * Time.deltaTime);
 		}
 		else if (SceneSelectLevel._this.GetSelectBook-1 != ButtonID) {
 			bookTransform.localPosition = Vector3.Lerp(bookTransform.localPosition, startPosition, 4 * Time.deltaTime);
-			bookTransform.localScale = Vector3.Lerp(bookTransform.localScale, startPositionScale, 4 * Time.deltaTime);
+			bookTransform.localScale = Vector3.Lerp(bookTransform.localScale, startScale, 4 * Time.deltaTime);
 		}		
 		// The selected book stays raised even after the cursor leaves it.
 		if (SceneSelectLevel._this.GetSelectBook-1 == ButtonID) {
 			bookTransform.localPosition = Vector3.Lerp(bookTransform.localPosition, startPosition + moveStep, 3 * Time.deltaTime);
-			bookTransform.localScale = Vector3.Lerp(bookTransform.localScale, startPositionScale + moveStepScale, 3 * Time.deltaTime);
+			bookTransform.localScale = Vector3.Lerp(bookTransform.localScale, startScale + scaleStep, 3 * Time.deltaTime);
 		}
 	}
 		
@@ -58,7 +58,7 @@ public class SLBookButton : MGUIButton {
 		// during it.
 		if (!HistoryDialogController._this.isPlaying) {
 			base.CursorOnButton();
-			back = true;
+			hovered = true;
 		}
 	}
 	
@@ -66,7 +66,7 @@ public class SLBookButton : MGUIButton {
 		if (!HistoryDialogController._this.isPlaying) {
 			base.CursorOutButton();
 		}
-		back = false;
+		hovered = false;
 	}
 
 	public bool ShowMetka {

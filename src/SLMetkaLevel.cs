@@ -9,22 +9,22 @@ public class SLMetkaLevel : MonoBehaviour {
 	public Sprite matNotEndLevel;
 	
 	void Start () {
-		Image renderer = this.gameObject.GetComponent<Image>();
+		Image image = this.gameObject.GetComponent<Image>();
 		// Same state rules as the book buttons: not-finished overrides the expert and passed
 		// sprites.
 		if (Profile.GetLineBool(Profile.Keys.LevelOpen)[ButtonID]) {
 			if (Profile.GetLineBool(Profile.Keys.LevelFastEnd)[ButtonID]) {
-				renderer.sprite = matMaxEndLevel;
+				image.sprite = matMaxEndLevel;
 			}
 			else {
-				renderer.sprite = matEndLevel;
+				image.sprite = matEndLevel;
 			}
 			if (!Profile.GetLineBool(Profile.Keys.LevelEnd)[ButtonID]) {
-				renderer.sprite = matNotEndLevel;
+				image.sprite = matNotEndLevel;
 			}
 		}
 		else {
-			renderer.sprite = matCloseLevel;
+			image.sprite = matCloseLevel;
 		}
 	}
 }

@@ -251,31 +251,29 @@ public class SLScene : MonoBehaviour {
 		levelScoresAll.text = texts[6] + " " + Profile.GetInt(Profile.Keys.PlayerScores);
 		levelScreen.sprite = levelTextures[id];
 		levelStar.enabled = levelTextExpert.enabled = Profile.GetLineBool(Profile.Keys.LevelFastEnd)[id];	
-		// These hold the negated flags: open means the level is locked and end means it is not
-		// finished.
-		bool open = !Profile.GetLineBool(Profile.Keys.LevelOpen)[id];
-		bool end = !Profile.GetLineBool(Profile.Keys.LevelEnd)[id];
-		if (open) {
+		bool locked = !Profile.GetLineBool(Profile.Keys.LevelOpen)[id];
+		bool unfinished = !Profile.GetLineBool(Profile.Keys.LevelEnd)[id];
+		if (locked) {
 			// Index 50 is the locked-level picture, so levelTextures needs 51 entries.
 			levelScreen.sprite = levelTextures[50];
 		}
 		levelTextEnd.text = texts[0];
-		if (open) {
+		if (locked) {
 			levelTextEnd.text = texts[2];
 		}
 		else {
-			if (end) {
+			if (unfinished) {
 				levelTextEnd.text = texts[3];
 			}
 		}
-		if (open) {
+		if (locked) {
 			buttonsMenu[1].gameObject.SetActive(false);
 		}
 		else {
 			buttonsMenu[1].gameObject.SetActive(true);
 		}
 		// Scores are hidden for locked or unfinished levels.
-		if (open || end) {
+		if (locked || unfinished) {
 			levelScores.text = string.Empty;
 			levelScoresAll.text = string.Empty;
 			levelScoreTitle.enabled = false;

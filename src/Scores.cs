@@ -58,14 +58,14 @@ public class Scores : MonoBehaviour
 
         if (t == ScoresType.FreeGoods)
         {
-            int countGoods = 0;
+            int goodsScore = 0;
             foreach (int val in Bank.GetList.Values)
             {
                 // Every leftover good is worth SCORE_GOODS, e.g. 3 stone and 4 wood give (3+4)*5 =
                 // 35.
-                countGoods += val * SCORE_GOODS;
+                goodsScore += val * SCORE_GOODS;
             }
-            return countGoods;
+            return goodsScore;
         }
 
         if (t == ScoresType.FastGame)
@@ -86,9 +86,9 @@ public class Scores : MonoBehaviour
         {
             int[] scores = Profile.GetLineInt(Profile.Keys.LevelScores, true);
             int global = 0;
-            foreach (int size in scores) 
+            foreach (int levelScore in scores) 
             {
-                global += size;
+                global += levelScore;
             }
             return global;
         }

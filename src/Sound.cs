@@ -43,8 +43,7 @@ public class Sound : MonoBehaviour
 
     public static void Play(SoundBase clip)
     {
-        AudioClip aClip = ControllerSound._this.soundBase[(int)clip];
-        Play(aClip, PAUSE_DEFAULT);
+        Play(ControllerSound._this.soundBase[(int)clip], PAUSE_DEFAULT);
     }
 
     public static void Play(SoundBase[] clips)
@@ -52,8 +51,7 @@ public class Sound : MonoBehaviour
         // clips must be non-empty. Random.Range with int arguments excludes the upper bound, so
         // every index is valid.
         int rnd = UnityEngine.Random.Range(0, clips.Length);
-        AudioClip aClip = ControllerSound._this.soundBase[(int)clips[rnd]];
-        Play(aClip, PAUSE_DEFAULT);
+        Play(ControllerSound._this.soundBase[(int)clips[rnd]], PAUSE_DEFAULT);
     }
 
     public static void Play(AudioClip clip)

@@ -23,7 +23,7 @@ public class UIPanelCongratulationsClicker : UIPanel
         // Fireworks are destroyed before the scene switch starts, so they do not linger over the
         // fade.
         Hide();
-        ScreenFade.SwitchScene("ClickerFinal", false);
+        ScreenFade.SwitchScene(Scenes.NameClickerFinal, false);
     }
 
     /// <summary>

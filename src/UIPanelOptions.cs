@@ -46,7 +46,6 @@ public class UIPanelOptions : UIPanel
     {
         int w = listResolutions[resolutionID].width;
         int h = listResolutions[resolutionID].height;
-        bool fs = this.fullScreen;
 
         // Switching windowed to full screen restores the size stored the last time full screen was
         // left, ignoring the list choice.
@@ -68,7 +67,7 @@ public class UIPanelOptions : UIPanel
         
         // The display is only reset when size or mode really change, which avoids a needless
         // flicker.
-        if (w != Display.Width || h != Display.Height || fs != Screen.fullScreen)
+        if (w != Display.Width || h != Display.Height || fullScreen != Screen.fullScreen)
             Display.SetResolution(w, h, fullScreen);
 
         Profile.SetInt(Profile.Keys.ResolutionWidth, w);
@@ -151,8 +150,7 @@ public class UIPanelOptions : UIPanel
     /// </summary>
     public void ClickVollumeSound()
     {
-        float value = sliderVollumeSound.value;
-        Sound.SetVolume = value;
+        Sound.SetVolume = sliderVollumeSound.value;
         Sound.Play(clip);
     }
 

@@ -259,20 +259,19 @@ public class Worker : MoveUnit
     void PlayAnimation(WorkerAnimation anim)
     {
         // Workers and their held things share one playback speed, 2.5.
-        float speed = 2.5f;
+        float animSpeed = 2.5f;
         animTimeOld = 0;
         foreach (WorkerThings thing in things)
         {
-            thing.Activate(anim, speed);
+            thing.Activate(anim, animSpeed);
         }
 
         if (anim != WorkerAnimation.None)
         {
-            string akey = anim.ToString();
-            animKey = akey;
-            GetComponent<Animation>()[akey].time = 0;
-            GetComponent<Animation>()[akey].speed = speed;
-            GetComponent<Animation>().Play(akey);
+            animKey = anim.ToString();
+            GetComponent<Animation>()[animKey].time = 0;
+            GetComponent<Animation>()[animKey].speed = animSpeed;
+            GetComponent<Animation>().Play(animKey);
         }
         else
             GetComponent<Animation>().Stop();
